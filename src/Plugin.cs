@@ -1,10 +1,14 @@
 using System;
 using BepInEx;
+using Framework.Managers;
+using HarmonyLib;
 using BepInEx.Unity.IL2CPP;
 using BepInEx.Logging;
 using Il2CppInterop.Runtime.Injection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UngodlyGFX.Systems;
+using UngodlyGFX.UI;
 
 namespace UngodlyGFX
 {
@@ -22,11 +26,15 @@ namespace UngodlyGFX
         internal static ManualLogSource L;
         internal static Plugin Instance;
         internal static GameObject Host;
+        internal static PluginConfig Cfg;
+        internal static new ManualLogSource Log => L;
+        /// <summary>Set by ApplyAll; the display ticks wait for it and RestoreVanilla clears it.</summary>
+        internal bool Applied;
 
         public override void Load()
         {
             Instance = this;
-            L = Log;
+            L = base.Log;
             L.LogInfo("================================================================");
             L.LogInfo($" {Name} v{Ver} - by JalvaRix (MelvaTec)");
             L.LogInfo(" Ungodly madly vastly enhanced graphics for Deadly Dozen Reloaded");
@@ -35,7 +43,8 @@ namespace UngodlyGFX
             try
             {
                 // Config must bind first; every later step and the Runner read Cfg values.
-                Cfg.Init(Config);
+                UngodlyGFX.Cfg.Init(Config);
+                Cfg = new PluginConfig(Config);
                 L.LogInfo("Configuration bound.");
             }
             catch (Exception e)
@@ -59,6 +68,19 @@ namespace UngodlyGFX
 
             try
             {
+                RenderScaler.Initialise();
+                ScreenFitController.Initialise();
+                var harmony = new Harmony(Guid);
+                harmony.PatchAll(typeof(Plugin).Assembly);
+                CursorPatches.Install(harmony);
+            }
+            catch (Exception e)
+            {
+                L.LogError("Failed to install patches: " + e);
+            }
+
+            try
+            {
                 Host = new GameObject("UngodlyGFX_Host");
                 // The host must survive scene loads, since the runner detects scene changes
                 // itself.
@@ -67,7 +89,7 @@ namespace UngodlyGFX
                 // does not touch it.
                 Host.hideFlags = HideFlags.HideAndDontSave;
                 Host.AddComponent<Runner>();
-                L.LogInfo($"Runner attached. Press {Cfg.MenuKey.Value} in game to open the settings window.");
+                L.LogInfo($"Runner attached. Press {UngodlyGFX.Cfg.MenuKey.Value} in game to open the settings window.");
             }
             catch (Exception e)
             {
@@ -77,8 +99,38 @@ namespace UngodlyGFX
 
         public override bool Unload()
         {
+            try { RestoreVanilla(); } catch { }
             try { if (Host != null) UnityEngine.Object.Destroy(Host); } catch { }
             return base.Unload();
+        }
+
+        // The one-shot applies run here; the ticking systems are marked dirty and redo their part
+        // on the next frame.
+        internal void ApplyAll(string reason)
+        {
+            if (Cfg.VerboseLogging.Value) L.LogInfo("Applying all display settings (" + reason + ").");
+            DisplayCatalog.Refresh();
+            DisplayController.Apply();
+            QualityController.Apply();
+            QualityController.ResetAmbientTimer();
+            RenderScaler.MarkDirty();
+            UiScaler.MarkDirty();
+            PostFxController.MarkDirty();
+            Applied = true;
+        }
+
+        // Puts the shipped state back and switches MasterEnabled off, so nothing re-applies.
+        internal void RestoreVanilla()
+        {
+            Cfg.MasterEnabled.Value = false;
+            Applied = false;
+            RenderScaler.RestoreVanilla();
+            UiScaler.RestoreAll();
+            ScreenFitController.RestoreQuadScales();
+            PostFxController.RestoreOriginalEnableState();
+            DisplayController.RestoreWindowStyles();
+            CursorController.ReleaseAndRestore();
+            L.LogInfo("Vanilla display state restored; MasterEnabled is off.");
         }
     }
 
@@ -97,6 +149,12 @@ namespace UngodlyGFX
         private float _fpsNext;
         internal static float Fps;
         internal static float FrameMs;
+
+        private bool _windowOpen;
+        private bool _didPause;
+        private float _prevTimeScale = 1f;
+        private float _startupApplyAt = -1f;
+        private bool _startupDone;
 
         public Runner(IntPtr ptr) : base(ptr) { }
 
@@ -122,6 +180,7 @@ namespace UngodlyGFX
                 // The hotkey is read before the Enabled check, so the settings window opens even
                 // with the mod disabled.
                 if (Input.GetKeyDown(Cfg.MenuKey.Value)) Gui.Toggle();
+                UpdateDisplay();
 
                 if (!Cfg.Enabled.Value) return;
 
@@ -174,6 +233,60 @@ namespace UngodlyGFX
             }
         }
 
+        // Drives the display half: its hotkeys come before the MasterEnabled check, its work after it.
+        private void UpdateDisplay()
+        {
+            PluginConfig cfg = Plugin.Cfg;
+            try
+            {
+                if (Input.GetKeyDown(cfg.ConfigHotkey.Value)) ConfigWindow.Toggle();
+                if (Input.GetKeyDown(cfg.HudHotkey.Value)) cfg.HudEnabled.Value = !cfg.HudEnabled.Value;
+                // The Close button only clears Visible, so opening and closing are seen here.
+                if (ConfigWindow.Visible != _windowOpen)
+                {
+                    _windowOpen = ConfigWindow.Visible;
+                    if (_windowOpen) CursorController.Begin(); else CursorController.End();
+                    if (_windowOpen && cfg.PauseWhileOpen.Value)
+                    {
+                        _prevTimeScale = Time.timeScale;
+                        Time.timeScale = 0f;
+                        _didPause = true;
+                    }
+                    else if (_didPause)
+                    {
+                        Time.timeScale = _prevTimeScale <= 0f ? 1f : _prevTimeScale;
+                        _didPause = false;
+                    }
+                }
+                CursorController.Tick(_windowOpen);
+
+                // Switching MasterEnabled off in the window puts the shipped state back.
+                if (!cfg.MasterEnabled.Value)
+                {
+                    if (Plugin.Instance.Applied) Plugin.Instance.RestoreVanilla();
+                    return;
+                }
+                if (!_startupDone && cfg.ApplyOnStartup.Value && Core.Screen != null)
+                {
+                    if (_startupApplyAt < 0f) _startupApplyAt = Time.unscaledTime + cfg.StartupDelaySeconds.Value;
+                    if (Time.unscaledTime >= _startupApplyAt)
+                    {
+                        _startupDone = true;
+                        Plugin.Instance.ApplyAll("startup");
+                    }
+                }
+                if (!Plugin.Instance.Applied) return;
+                RenderScaler.Tick();
+                UiScaler.Tick();
+                PostFxController.Tick();
+                QualityController.TickAmbient();
+            }
+            catch (Exception e)
+            {
+                if (cfg.VerboseLogging.Value) Plugin.L.LogError("Update (display): " + e);
+            }
+        }
+
         // LateUpdate: after the game's own per-frame Update logic,
         // so camera/post-processing state is re-imposed after it.
         private void LateUpdate()
@@ -198,6 +311,17 @@ namespace UngodlyGFX
             {
                 if (Cfg.VerboseLog.Value) Plugin.L.LogError("OnGUI: " + e);
             }
+            try
+            {
+                GuiStateGuard.Begin(Plugin.Cfg.ForceGuiStateReset.Value);
+                ConfigWindow.Draw();
+                Overlay.Draw();
+            }
+            catch (Exception e)
+            {
+                if (Plugin.Cfg.VerboseLogging.Value) Plugin.L.LogError("OnGUI (display): " + e);
+            }
+            finally { GuiStateGuard.End(); }
         }
     }
 }

@@ -90,7 +90,7 @@ namespace UngodlyGFX.Systems
                 if (_scanline == null)
                     _scanline = UnityEngine.Object.FindObjectOfType<CRTScanlineEffect>();
 
-                // Captured once, before any mode writes to the components, so LeaveGameAlone can
+                // Captured once, before any mode writes to the components, so Untouched can
                 // put back the game's own state.
                 if (_crt != null && !_capturedOriginal)
                 {
@@ -112,11 +112,11 @@ namespace UngodlyGFX.Systems
 
             PostFxMode mode = cfg.PostFx.Value;
 
-            // LeaveGameAlone is handled before Locate, so returning to it restores the saved state
+            // Untouched is handled before Locate, so returning to it restores the saved state
             // without a scene search. The restore runs once, on the switch into this mode.
-            if (mode == PostFxMode.LeaveGameAlone)
+            if (mode == PostFxMode.Untouched)
             {
-                if (_lastMode != PostFxMode.LeaveGameAlone)
+                if (_lastMode != PostFxMode.Untouched)
                 {
                     RestoreOriginalEnableState();
                     _lastMode = mode;

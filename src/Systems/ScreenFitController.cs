@@ -50,11 +50,11 @@ namespace UngodlyGFX.Systems
         /// </summary>
         internal static void ApplyUiCameraFixOnly(ScreenManager sm)
         {
-            // Only runs in Vanilla mode; every other mode already sets the interface ortho in
+            // Only runs in Untouched mode; every other mode already sets the interface ortho in
             // Apply.
             PluginConfig cfg = Plugin.Cfg;
             if (cfg == null || !cfg.MasterEnabled.Value) return;
-            if (cfg.FitMode.Value != ScreenFitMode.Vanilla) return;
+            if (cfg.FitMode.Value != ScreenFitMode.Untouched) return;
             if (!cfg.FixUiCameraOrtho.Value) return;
             if (sm == null) return;
 
@@ -157,7 +157,7 @@ namespace UngodlyGFX.Systems
         {
             PluginConfig cfg = Plugin.Cfg;
             if (cfg == null || !cfg.MasterEnabled.Value) return true;
-            if (cfg.FitMode.Value == ScreenFitMode.Vanilla) return true;
+            if (cfg.FitMode.Value == ScreenFitMode.Untouched) return true;
             if (!_reflectionReady) return true;
             if (sm == null) return true;
 
@@ -366,7 +366,7 @@ namespace UngodlyGFX.Systems
             try
             {
                 // Runs after the original even when the prefix skipped it; ApplyUiCameraFixOnly
-                // itself returns early outside Vanilla mode.
+                // itself returns early outside Untouched mode.
                 ScreenFitController.ApplyUiCameraFixOnly(__instance);
             }
             catch (Exception e)

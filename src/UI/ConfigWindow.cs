@@ -714,8 +714,8 @@ namespace UngodlyGFX.UI
                 Info("Post-processing", PostFxController.LastStatus);
                 Info("Display", DisplayController.LastStatus);
                 Info("Monitor source", DisplayCatalog.SourceDescription);
-                Info("Framerate", Plugin.Instance.SmoothedFps.ToString("0.0") + " fps  (" +
-                    Plugin.Instance.SmoothedFrameMs.ToString("0.00") + " ms)");
+                Info("Framerate", Runner.Fps.ToString("0.0") + " fps  (" +
+                    Runner.FrameMs.ToString("0.00") + " ms)");
             }
             finally
             {

@@ -102,7 +102,7 @@ namespace UnityEngine
                 c = (Component)injected.Invoke(new object[] { IntPtr.Zero });
             }
             else c = (Component)Activator.CreateInstance(type);
-            if (c is RectTransform rt) { Components[0].Destroyed = true; Live.Remove(Components[0]); Components[0] = rt; rt.Bind(this); return rt; }
+            if (c is RectTransform rt) { var old = transform; Components[0] = rt; rt.Bind(this); old.MoveTo(rt); Destroy(old); return rt; }
             Attach(c);
             c.SendMessage("Awake");
             return c;
@@ -216,6 +216,15 @@ namespace UnityEngine
         public Vector3 localScale { get; set; } = Vector3.one;
         public Vector3 localPosition { get; set; }
         public Vector3 position { get; set; }
+
+        /// <summary>Hands place, parent and children over to the RectTransform that replaces this one.</summary>
+        internal void MoveTo(Transform t)
+        {
+            t.localScale = localScale; t.localPosition = localPosition; t.position = position;
+            if (_parent != null) { _parent.Children[_parent.Children.IndexOf(this)] = t; t._parent = _parent; _parent = null; }
+            foreach (var c in Children) c._parent = t;
+            t.Children.AddRange(Children); Children.Clear();
+        }
 
         public void SetParent(Transform newParent)
         {
