@@ -54,8 +54,8 @@ namespace Host
                         Engine.Mouse(type, new Vector2(F(a[2]), F(a[3])));
                         break;
                     case "wheel": Engine.Wheel(new Vector2(F(a[1]), F(a[2])), F(a[3])); break;
-                    case "show": Show(a[1]); break;
-                    case "set": Set(a[1], string.Join(" ", a.Skip(2))); break;
+                    case "show": Show(string.Join(" ", a.Skip(1))); break;
+                    case "set": Set(string.Join(" ", a[1..^1]), a[^1]); break;
                     case "scene": Engine.LoadScene(a[1]); Level.Build(); break;
                     case "quit": Plugin.Unload(); return false;
                     default: Console.WriteLine("unknown command: " + a[0]); break;
@@ -72,23 +72,22 @@ namespace Host
 
         const BindingFlags Members = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
-        /// <summary>The fields of a GameObject's components, or the static members of a class such as RenderSettings.</summary>
+        /// <summary>The fields of a GameObject's components or of an asset, or the static members of a class such as RenderSettings.</summary>
         static void Show(string name)
         {
-            var go = Find(name);
-            if (go == null)
-            {
+            var found = Find(name);
+            if (found == null)
                 foreach (var m in StaticClass(name).GetMembers(Members | BindingFlags.Static)) Print(name, m, null);
-                return;
-            }
-            foreach (var c in go.GetComponents<Component>())
-                for (var t = c.GetType(); t != typeof(Component); t = t.BaseType)
-                    foreach (var m in t.GetMembers(Members | BindingFlags.Instance)) Print(c.GetType().Name, m, c);
+            else
+                foreach (var c in found is GameObject go ? go.GetComponents<Component>() : new[] { found })
+                    for (var t = c.GetType(); t != typeof(Component) && t != typeof(ScriptableObject) && t != typeof(UnityEngine.Object); t = t.BaseType)
+                        foreach (var m in t.GetMembers(Members | BindingFlags.Instance)) Print(c.GetType().Name, m, c);
         }
 
         static void Print(string owner, MemberInfo m, object target)
         {
-            if (m.Name.StartsWith("<")) return;
+            // Unity's own private state is not shown; the game's private fields are.
+            if (m.Name.StartsWith("<") || m is FieldInfo { IsPublic: false } && m.DeclaringType.Namespace?.StartsWith("UnityEngine") == true) return;
             object value;
             try
             {
@@ -97,32 +96,39 @@ namespace Host
                 else return;
             }
             catch (Exception e) { value = "(" + (e.InnerException ?? e).Message + ")"; }
-            if (value is Array arr) value = "[" + string.Join(", ", arr.Cast<object>().Select(Text)) + "]";
             Console.WriteLine("  " + owner + "." + m.Name + " = " + Text(value));
         }
 
-        static string Text(object v) => v is UnityEngine.Object o ? (o == null ? "null" : o.name + " (" + o.GetType().Name + ")")
-            : Convert.ToString(v, CultureInfo.InvariantCulture) ?? "null";
+        /// <summary>Objects by name, lists by items, parameters and settings structs by their public fields.</summary>
+        static string Text(object v) => v switch
+        {
+            null => "null",
+            UnityEngine.Object o => o == null ? "null" : o.name + " (" + o.GetType().Name + ")",
+            string or Enum or IFormattable => Convert.ToString(v, CultureInfo.InvariantCulture),
+            System.Collections.IEnumerable e => "[" + string.Join(", ", e.Cast<object>().Select(Text)) + "]",
+            _ => v.GetType().GetMethod("ToString", Type.EmptyTypes).DeclaringType is var d && d != typeof(object) && d != typeof(ValueType) ? v.ToString()
+                : "{" + string.Join(", ", v.GetType().GetFields().Select(f => f.Name + "=" + Text(f.GetValue(v)))) + "}"
+        };
 
-        /// <summary>Writes what the game would write: NAME.Component.member or Class.member.</summary>
+        /// <summary>Writes what the game would write: NAME.Component.member, ASSET.member or Class.member; a member may
+        /// be followed by the members of what it holds (Global Bloom.intensity.value).</summary>
         static void Set(string path, string text)
         {
             var parts = path.Split('.');
-            object target = null;
-            Type type;
-            var go = parts.Length == 3 ? Find(parts[0]) : null;
-            if (go != null)
+            var found = Find(parts[0]);
+            object target = found is GameObject go ? go.GetComponents<Component>().First(c => c.GetType().Name == parts[1]) : found;
+            Type type = target?.GetType() ?? StaticClass(parts[0]);
+            for (int i = found is GameObject ? 2 : 1; i < parts.Length; i++)
             {
-                target = go.GetComponents<Component>().First(c => c.GetType().Name == parts[1]);
-                type = target.GetType();
-            }
-            else type = StaticClass(parts[0]);
-            string member = parts[parts.Length - 1];
-            var flags = BindingFlags.Public | BindingFlags.NonPublic | (target == null ? BindingFlags.Static : BindingFlags.Instance);
-            for (var t = type; t != null; t = t.BaseType)
-            {
-                if (t.GetField(member, flags | BindingFlags.DeclaredOnly) is FieldInfo f) { f.SetValue(target, Parse(text, f.FieldType)); break; }
-                if (t.GetProperty(member, flags | BindingFlags.DeclaredOnly) is PropertyInfo p) { p.SetValue(target, Parse(text, p.PropertyType)); break; }
+                var flags = BindingFlags.Public | BindingFlags.NonPublic | (target == null ? BindingFlags.Static : BindingFlags.Instance);
+                MemberInfo m = null;
+                for (var t = type; t != null && m == null; t = t.BaseType)
+                    m = (MemberInfo)t.GetField(parts[i], flags | BindingFlags.DeclaredOnly) ?? t.GetProperty(parts[i], flags | BindingFlags.DeclaredOnly);
+                if (m == null) throw new ArgumentException("no member " + parts[i] + " on " + type.Name);
+                if (i < parts.Length - 1) target = m is FieldInfo f ? f.GetValue(target) : ((PropertyInfo)m).GetValue(target);
+                else if (m is FieldInfo f) f.SetValue(target, Parse(text, f.FieldType));
+                else ((PropertyInfo)m).SetValue(target, Parse(text, ((PropertyInfo)m).PropertyType));
+                type = target?.GetType();
             }
             Console.WriteLine("  " + path + " = " + text);
         }
@@ -130,8 +136,13 @@ namespace Host
         static object Parse(string text, Type type) =>
             type.IsEnum ? Enum.Parse(type, text, true) : Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
 
-        static GameObject Find(string name) =>
-            Resources.FindObjectsOfTypeAll(Il2CppInterop.Runtime.Il2CppType.Of<GameObject>()).OfType<GameObject>().FirstOrDefault(g => g.name == name);
+        /// <summary>A GameObject by name, else an asset (an object that is neither a GameObject nor a component).</summary>
+        static UnityEngine.Object Find(string name)
+        {
+            var all = Resources.FindObjectsOfTypeAll(Il2CppInterop.Runtime.Il2CppType.Of<UnityEngine.Object>());
+            return all.OfType<GameObject>().FirstOrDefault(g => g.name == name)
+                ?? all.FirstOrDefault(o => !(o is Component) && !(o is GameObject) && o.name == name);
+        }
 
         static Type StaticClass(string name) =>
             typeof(GameObject).Assembly.GetTypes().FirstOrDefault(t => t.Name == name && t.IsPublic)
