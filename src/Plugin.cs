@@ -108,6 +108,7 @@ namespace UngodlyGFX
         // on the next frame.
         internal void ApplyAll(string reason)
         {
+            if (!Cfg.MasterEnabled.Value) return;
             if (Cfg.VerboseLogging.Value) L.LogInfo("Applying all display settings (" + reason + ").");
             DisplayCatalog.Refresh();
             DisplayController.Apply();
