@@ -346,7 +346,7 @@ namespace UngodlyGFX
                 if (c == null) continue;
                 try
                 {
-                    if (fov) c.fieldOfView = Mathf.Clamp(c.fieldOfView * Cfg.FovMultiplier.Value + Cfg.FovOffset.Value, 30f, 150f);
+                    if (fov) c.fieldOfView = Mathf.Clamp(Scan.BaseFov[c.GetInstanceID()] * Cfg.FovMultiplier.Value + Cfg.FovOffset.Value, 30f, 150f);
                     if (nc) c.nearClipPlane = Cfg.NearClip.Value;
                     // The far plane is kept at least 1 unit beyond the near plane; for example,
                     // near 5 with far 3 gives far 6.
