@@ -70,7 +70,7 @@ namespace Host
             crt.CRTEffectPresets.Add(new CRTEffectPreset { name = "Arcade", blurSize = 0.7f, curvatureX = 0.1f, curvatureY = 0.1f, vignetteSize = 0.3f, useScanlineEffect = true, scanlineAmount = 360f, scanlineIntensity = 0.4f });
             crt.CRTEffectPresets.Add(new CRTEffectPreset { name = "Sharp", blurSize = 0.1f, vignetteSize = 0.1f });
             crt.CRTEffectPresets[0].Load(crt, scanline);
-            var sm = Add<ScreenManager>("Screen");
+            var sm = Add<ScreenManager>("ScreenManager");
             sm.GameCamera = Add<Camera>("Game Camera");
             sm.UICamera = Add<Camera>("UI Camera");
             sm.VirtualCamera = Add<Camera>("Virtual Camera");
