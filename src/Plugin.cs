@@ -1,9 +1,9 @@
 using System;
 using BepInEx;
-using Framework.Managers;
-using HarmonyLib;
 using BepInEx.Unity.IL2CPP;
 using BepInEx.Logging;
+using Framework.Managers;
+using HarmonyLib;
 using Il2CppInterop.Runtime.Injection;
 using UnityEngine;
 using UnityEngine.SceneManagement;

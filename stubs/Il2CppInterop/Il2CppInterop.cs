@@ -13,7 +13,6 @@ namespace Il2CppInterop.Runtime.InteropTypes
 
         /// <summary>The object as T, or null when it is not one.</summary>
         public T TryCast<T>() where T : Il2CppObjectBase => this as T;
-        public T Cast<T>() where T : Il2CppObjectBase => (T)this;
     }
 }
 
@@ -65,15 +64,10 @@ namespace Il2CppSystem
     {
         public Type(System.Type managed) { ManagedType = managed; }
         public System.Type ManagedType { get; }
-        public string FullName => ManagedType.FullName;
     }
 }
 
 namespace Il2CppSystem.Collections.Generic
 {
-    public class List<T> : System.Collections.Generic.List<T>
-    {
-        public List() { }
-        public List(System.Collections.Generic.IEnumerable<T> items) : base(items) { }
-    }
+    public class List<T> : System.Collections.Generic.List<T> { }
 }

@@ -42,16 +42,14 @@ namespace UnityEngine
         public int depth, antiAliasing = 1;
         public RenderTextureFormat format;
         public bool useMipMap, autoGenerateMips = true;
-        bool _created;
 
         public RenderTexture(int width, int height, int depth, RenderTextureFormat format = RenderTextureFormat.Default)
         {
             this.width = width; this.height = height; this.depth = depth; this.format = format;
         }
 
-        public bool Create() => _created = true;
-        public bool IsCreated() => _created;
-        public void Release() => _created = false;
+        public bool Create() => true;
+        public void Release() { }
     }
 
     public class Shader : Object

@@ -37,8 +37,6 @@ namespace UnityEngine
             obj.OnDestroyed();
         }
 
-        public static void DestroyImmediate(Object obj) => Destroy(obj);
-
         internal virtual void OnDestroyed() { }
 
         public static void DontDestroyOnLoad(Object target)
@@ -65,7 +63,6 @@ namespace UnityEngine
     {
         public ScriptableObject() { }
         public ScriptableObject(IntPtr pointer) : base(pointer) { }
-        public static T CreateInstance<T>() where T : ScriptableObject, new() => new T();
     }
 
     public sealed class GameObject : Object
@@ -115,7 +112,6 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() where T : class => Components.OfType<T>().FirstOrDefault(c => !((Component)(object)c).Destroyed);
-        public Component GetComponent(Type type) => Components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.Destroyed);
         public T[] GetComponents<T>() where T : class => Components.Where(c => !c.Destroyed).OfType<T>().ToArray();
 
         public T GetComponentInParent<T>() where T : class
@@ -123,18 +119,6 @@ namespace UnityEngine
             for (var t = transform; t != null; t = t.parent)
             {
                 var c = t.gameObject.GetComponent<T>();
-                if (c != null) return c;
-            }
-            return null;
-        }
-
-        public T GetComponentInChildren<T>() where T : class
-        {
-            var own = GetComponent<T>();
-            if (own != null) return own;
-            foreach (var child in transform.Children)
-            {
-                var c = child.gameObject.GetComponentInChildren<T>();
                 if (c != null) return c;
             }
             return null;
@@ -162,10 +146,8 @@ namespace UnityEngine
         public override string name { get => _gameObject?.name ?? base.name; set { if (_gameObject != null) _gameObject.name = value; else base.name = value; } }
         public string tag { get => _gameObject.tag; set => _gameObject.tag = value; }
         public T GetComponent<T>() where T : class => _gameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => _gameObject.GetComponent(type);
         public T[] GetComponents<T>() where T : class => _gameObject.GetComponents<T>();
         public T GetComponentInParent<T>() where T : class => _gameObject.GetComponentInParent<T>();
-        public T GetComponentInChildren<T>() where T : class => _gameObject.GetComponentInChildren<T>();
 
         /// <summary>Calls a Unity message (Awake, Update, ...) the way the engine does: by name, any access.</summary>
         internal void SendMessage(string message)
@@ -211,16 +193,12 @@ namespace UnityEngine
 
         public Transform parent { get => _parent; set => SetParent(value); }
         public Transform root => _parent == null ? this : _parent.root;
-        public int childCount => Children.Count;
-        public Transform GetChild(int index) => Children[index];
         public Vector3 localScale { get; set; } = Vector3.one;
-        public Vector3 localPosition { get; set; }
-        public Vector3 position { get; set; }
 
         /// <summary>Hands place, parent and children over to the RectTransform that replaces this one.</summary>
         internal void MoveTo(Transform t)
         {
-            t.localScale = localScale; t.localPosition = localPosition; t.position = position;
+            t.localScale = localScale;
             if (_parent != null) { _parent.Children[_parent.Children.IndexOf(this)] = t; t._parent = _parent; _parent = null; }
             foreach (var c in Children) c._parent = t;
             t.Children.AddRange(Children); Children.Clear();
@@ -234,11 +212,7 @@ namespace UnityEngine
         }
     }
 
-    public class RectTransform : Transform
-    {
-        public Vector2 sizeDelta { get; set; }
-        public Vector2 anchoredPosition { get; set; }
-    }
+    public class RectTransform : Transform { }
 
     public static class Resources
     {
