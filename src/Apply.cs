@@ -37,8 +37,14 @@ namespace UngodlyGFX
         private static TrimCh[] _vigTrim = new TrimCh[0];
         private static TrimCh[] _ppBloomTrim = new TrimCh[0];
         private static TrimCh[] _ppVigTrim = new TrimCh[0];
+        private static TrimCh[] _tempTrim = new TrimCh[0];
+        private static TrimCh[] _tintTrim = new TrimCh[0];
+        private static TrimCh[] _windTrim = new TrimCh[0];
 
         private static TrimCh _sunTrim, _ambTrim, _fogDensTrim, _fogStartTrim, _fogEndTrim, _skyTrim;
+
+        // The FOV last written to each camera, by instance id.
+        private static readonly Dictionary<int, float> _fovWritten = new();
 
         private static int _lastAniso = -999;
         private static float _lastMipBias = -999f;
@@ -145,6 +151,7 @@ namespace UngodlyGFX
             if (_vigTrim.Length != _vig.Count) _vigTrim = new TrimCh[_vig.Count];
             if (_ppBloomTrim.Length != _ppBloom.Count) _ppBloomTrim = new TrimCh[_ppBloom.Count];
             if (_ppVigTrim.Length != _ppVig.Count) _ppVigTrim = new TrimCh[_ppVig.Count];
+            if (_tempTrim.Length != _wb.Count) { _tempTrim = new TrimCh[_wb.Count]; _tintTrim = new TrimCh[_wb.Count]; }
         }
 
         // ---- parameter writers that cope with every wrapper flavor ----
@@ -346,7 +353,11 @@ namespace UngodlyGFX
                 if (c == null) continue;
                 try
                 {
-                    if (fov) c.fieldOfView = Mathf.Clamp(Scan.BaseFov[c.GetInstanceID()] * Cfg.FovMultiplier.Value + Cfg.FovOffset.Value, 30f, 150f);
+                    int id = c.GetInstanceID();
+                    // A FOV the game wrote since our last write becomes the base, so the
+                    // multiplier follows the game's own FOV changes without compounding.
+                    if (_fovWritten.TryGetValue(id, out float w) && Mathf.Abs(c.fieldOfView - w) > 0.0001f) Scan.BaseFov[id] = c.fieldOfView;
+                    if (fov) c.fieldOfView = _fovWritten[id] = Mathf.Clamp(Scan.BaseFov[id] * Cfg.FovMultiplier.Value + Cfg.FovOffset.Value, 30f, 150f);
                     if (nc) c.nearClipPlane = Cfg.NearClip.Value;
                     // The far plane is kept at least 1 unit beyond the near plane; for example,
                     // near 5 with far 3 gives far 6.
@@ -632,10 +643,9 @@ namespace UngodlyGFX
                     catch { }
                 }
             }
-            // Seize writes absolute white balance values. Without seize, the settings are added as
-            // offsets to the current value each frame, so a non-zero offset keeps building up
-            // until it reaches the limit of -100 or 100. For example, a temperature of 10 plus 5
-            // per frame gives 15, then 20, and so on.
+            // Seize writes absolute white balance values. Without seize, the settings are added
+            // once as offsets to the value the game wrote: a temperature of 10 plus 5 gives 15,
+            // frame after frame.
             if (Cfg.ColorEnabled.Value && Cfg.SeizeColor.Value)
             {
                 for (int i = 0; i < _wb.Count; i++)
@@ -654,8 +664,8 @@ namespace UngodlyGFX
                     if (w == null) continue;
                     try
                     {
-                        if (Cfg.Temperature.Value != 0f) Set(w.temperature, Mathf.Clamp(ReadC(w.temperature, 0f) + Cfg.Temperature.Value, -100f, 100f));
-                        if (Cfg.Tint.Value != 0f) Set(w.tint, Mathf.Clamp(ReadC(w.tint, 0f) + Cfg.Tint.Value, -100f, 100f));
+                        if (Cfg.Temperature.Value != 0f) Set(w.temperature, Mathf.Clamp(_tempTrim[i].Step(ReadC(w.temperature, 0f), 1f, Cfg.Temperature.Value), -100f, 100f));
+                        if (Cfg.Tint.Value != 0f) Set(w.tint, Mathf.Clamp(_tintTrim[i].Step(ReadC(w.tint, 0f), 1f, Cfg.Tint.Value), -100f, 100f));
                     }
                     catch { }
                 }
@@ -721,16 +731,16 @@ namespace UngodlyGFX
                     try
                     {
                         // Seizing wind only stops the weather system from changing it; the
-                        // multiplication below still runs.
+                        // trim below still runs.
                         if (Cfg.SeizeWind.Value) Scan.Weather.m_modifyWind = false;
+                        if (_windTrim.Length != Scan.WindZones.Count) _windTrim = new TrimCh[Scan.WindZones.Count];
                         for (int i = 0; i < Scan.WindZones.Count; i++)
                         {
                             var wz = Scan.WindZones[i];
                             if (wz == null) continue;
-                            // The wind is multiplied every frame and never reset, so any trim
-                            // other than 1 compounds. For example, 0.9 on wind of 1 gives 0.9
-                            // after one frame and about 0.81 after two.
-                            wz.windMain = wz.windMain * Cfg.WindTrim.Value;
+                            // Each zone keeps its own TrimCh, so the trim applies once to the
+                            // wind the game or weather wrote.
+                            wz.windMain = _windTrim[i].Step(wz.windMain, Cfg.WindTrim.Value);
                         }
                     }
                     catch { }
@@ -974,17 +984,13 @@ namespace UngodlyGFX
         }
 
         /// <summary>
-        /// Clears trim state and the texture sentinels so the next pass starts fresh and sweeps
-        /// textures again. The texture limit sentinel is not reset.
+        /// Clears the texture sentinels and the HUD state so the next pass sweeps textures and
+        /// scales the HUD again. The texture limit sentinel is not reset. The trims keep their
+        /// state: TrimCh already adopts any new value the game writes, and forgetting its own
+        /// write would trim the trimmed value again.
         /// </summary>
         internal static void ResetTrims()
         {
-            for (int i = 0; i < _bloomTrim.Length; i++) _bloomTrim[i].Reset();
-            for (int i = 0; i < _vigTrim.Length; i++) _vigTrim[i].Reset();
-            for (int i = 0; i < _ppBloomTrim.Length; i++) _ppBloomTrim[i].Reset();
-            for (int i = 0; i < _ppVigTrim.Length; i++) _ppVigTrim[i].Reset();
-            _sunTrim.Reset(); _ambTrim.Reset(); _skyTrim.Reset();
-            _fogDensTrim.Reset(); _fogStartTrim.Reset(); _fogEndTrim.Reset();
             _lastAniso = -999; _lastMipBias = -999f;
             HudCtl.Release();
         }

@@ -38,8 +38,8 @@ internal static class Gui
             // The config is saved on close; any exception is swallowed so that closing the window
             // can never throw.
             try { Plugin.Instance.Config.Save(); } catch { }
-            // Trims are reset after closing so the trim baselines are taken again from the game's
-            // current values.
+            // The texture sweep and the HUD scale run again after closing, with the settings as
+            // they now stand.
             Apply.ResetTrims();
         }
     }
@@ -332,7 +332,7 @@ internal static class Gui
         float y = _win.yMax - FootH + 6f;
         float x = _win.x + TabW + 16;
         if (GUI.Button(new Rect(x, y, 92, 24), "Save")) { try { Plugin.Instance.Config.Save(); } catch { } }
-        // Trims are reset after reloading so the reloaded multipliers apply to fresh baselines.
+        // The texture sweep and the HUD scale run again after reloading, with the reloaded values.
         if (GUI.Button(new Rect(x + 96, y, 92, 24), "Reload")) { try { Plugin.Instance.Config.Reload(); } catch { } Apply.ResetTrims(); }
         if (GUI.Button(new Rect(x + 192, y, 92, 24), "Log Report")) Plugin.L.LogInfo(Scan.Summary());
         if (GUI.Button(new Rect(x + 288, y, 92, 24), "Reset Trims")) Apply.ResetTrims();

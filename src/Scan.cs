@@ -52,6 +52,7 @@ namespace UngodlyGFX
         internal static Vector2 HudOrigRefRes = new Vector2(1920f, 1080f);
         internal static float HudOrigCanvasScale = 1f;
         internal static bool HudOrigCaptured;
+        internal static int HudOrigId;
 
         internal static float BaseSunIntensity = 1f;
         internal static float BaseAmbientIntensity = 1f;
@@ -63,15 +64,14 @@ namespace UngodlyGFX
         private static bool _dirty = true;
 
         /// <summary>
-        /// Forces the next Refresh to re-find the cached game objects and to re-record the sun, fog
-        /// and FOV baselines. TerrainOriginals and the HUD originals are not reset here; the HUD
-        /// originals are reset by the next Refresh.
+        /// Forces the next Refresh to re-find the cached game objects and to re-record the sun and
+        /// fog baselines. The FOV bases, TerrainOriginals and the HUD originals are not reset, so
+        /// the plug-in's own writes are never read back as the game's values.
         /// </summary>
         internal static void Invalidate()
         {
             _dirty = true;
             BaselineCaptured = false;
-            BaseFov.Clear();
         }
 
         private static List<T> FindAll<T>() where T : UnityEngine.Object
@@ -111,7 +111,7 @@ namespace UngodlyGFX
                     // below; otherwise they persist across refreshes and each is searched for only
                     // while it is null.
                     Game = null; Weather = null; Hud = null;
-                    HudCanvas = null; HudScaler = null; HudOrigCaptured = false;
+                    HudCanvas = null; HudScaler = null;
                 }
 
                 // Order matters: RefreshPipelines and RefreshHbao read Game before RefreshWorld
@@ -186,8 +186,8 @@ namespace UngodlyGFX
                         if (c == null) continue;
                         Cameras.Add(c);
                         int id = c.GetInstanceID();
-                        // Only the first seen FOV per camera is kept, so later FOV tweaks are
-                        // never recorded as the base. The map is cleared only by Invalidate.
+                        // Only the first seen FOV per camera is recorded here, so later FOV tweaks
+                        // are never recorded as the base; PerFrameCamera follows the game's writes.
                         if (!BaseFov.ContainsKey(id)) BaseFov[id] = c.fieldOfView;
                         try
                         {
@@ -335,15 +335,17 @@ namespace UngodlyGFX
                 // from the HUD.
                 if (HudScaler == null) try { HudScaler = Hud.GetComponentInParent<CanvasScaler>(); } catch {}
             }
-            // Original HUD scale values are recorded once per dirty cycle. The defaults (scale 1,
+            // Original HUD scale values are recorded once per scaler (or canvas) found, by instance
+            // id, so the scaled values are never read back as vanilla. The defaults (scale 1,
             // reference 1920x1080) stay in effect when no scaler or canvas is found.
-            if (!HudOrigCaptured)
+            int origId = HudScaler != null ? HudScaler.GetInstanceID() : HudCanvas != null ? HudCanvas.GetInstanceID() : 0;
+            if (!HudOrigCaptured || origId != HudOrigId)
             {
                 try
                 {
                     if (HudScaler != null) { HudOrigScaleFactor = HudScaler.m_ScaleFactor; HudOrigRefRes = HudScaler.m_ReferenceResolution; }
                     if (HudCanvas != null) HudOrigCanvasScale = HudCanvas.scaleFactor;
-                    HudOrigCaptured = true;
+                    HudOrigCaptured = true; HudOrigId = origId;
                 } catch {}
             }
 

@@ -13,19 +13,16 @@ namespace UngodlyGFX
         float _base, _written;
         bool _has;
 
-        public float Step(float current, float trim)
+        public float Step(float current, float trim, float offset = 0f)
         {
             // The new-value test applies on EVERY call, not just the first - a value written
             // from outside AFTER the first apply is adopted as the new base instead of
             // re-multiplying the already-trimmed value.
             if (!_has || Math.Abs(current - _written) > 0.0001f) { _base = current; _has = true; }
-            // Our write is always base times trim, never current times trim, so repeated calls
-            // with an unchanged value stay put: base 60, trim 1.5 gives 90 every time.
-            _written = _base * trim;
+            // Our write is always base times trim plus offset, never current times trim, so
+            // repeated calls with an unchanged value stay put: base 60, trim 1.5 gives 90 every time.
+            _written = _base * trim + offset;
             return _written;
         }
-
-        // Force adoption of the current value as the base on the next apply.
-        public void Reset() { _has = false; }
     }
 }

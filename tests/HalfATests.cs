@@ -40,11 +40,13 @@ namespace Tests
         public void A04_SetsCameraDataFovAndClipPlanes()
         {
             var o = HostRun.Run("[06 - Anti-Aliasing]\nMode = 1\n[05 - Camera]\nOcclusionCulling = false\nNearClipPlane = 0.05\nFarClipPlane = 5000\nFOVMultiplier = 1.2",
-                "frames 20", "show Main Camera");
+                "frames 20", "show Main Camera", "key F7", "frames 1", "key F7", "frames 2", "show Main Camera",
+                "set Main Camera.Camera.fieldOfView 40", "frames 1", "show Main Camera");
             Assert.Contains("m_Antialiasing = FXAA", o);
             Assert.Contains("useOcclusionCulling = False", o);
             Assert.Contains("nearClipPlane = 0.05\n  Camera.farClipPlane = 5000", o);
-            Assert.Contains("fieldOfView = 72\n", o);
+            // The multiplier applies once, through a window open and close, and follows the game's own FOV.
+            Assert.Equal("72 72 48", string.Join(" ", Regex.Matches(o, @"\n  Camera\.fieldOfView = (\S+)").Select(m => m.Groups[1].Value)));
         }
 
         [Fact]
@@ -60,11 +62,16 @@ namespace Tests
         [Fact]
         public void A06_TrimsAndSeizesEveryFrame()
         {
-            var o = HostRun.Run("[08 - Bloom]\nBloomTrim = 0.5\n[15 - Lighting & Ambient]\nSeizeSunChannel = true\nSunIntensity = 2\n[16 - Fog]\nFogDensityTrim = 2",
-                "frames 10", "show Global Bloom", "show Sun", "show RenderSettings");
-            Assert.Contains("intensity = {min=0, m_Value=0.3,", o);
+            // Trims and offsets apply once, through a window open and close (which resets the trims), and to a value the game writes later.
+            var o = HostRun.Run("[08 - Bloom]\nBloomTrim = 0.5\n[15 - Lighting & Ambient]\nSeizeSunChannel = true\nSunIntensity = 2\n[16 - Fog]\nFogDensityTrim = 2\n" +
+                "[17 - Terrain & Vegetation]\nWindTrim = 0.5\n[07 - Tonemapping & Color]\nWhiteBalanceTemperature = 5",
+                "frames 10", "key F7", "frames 1", "key F7", "frames 2", "show Global Bloom", "show Sun", "show RenderSettings", "show Wind Zone",
+                "show Global WhiteBalance", "set Global Bloom.intensity.value 1", "frames 1", "show Global Bloom");
+            Assert.Equal("0.3 0.5", string.Join(" ", Regex.Matches(o, @"intensity = \{min=0, m_Value=(\S+),").Select(m => m.Groups[1].Value)));
             Assert.Contains("Light.intensity = 2\n", o);
             Assert.Contains("fogDensity = 0.02\n", o);
+            Assert.Contains("windMain = 0.5\n", o);
+            Assert.Contains("temperature = {min=-100, max=100, m_Value=5,", o);
         }
 
         [Fact]
@@ -121,8 +128,10 @@ namespace Tests
         [Fact]
         public void A13_ScalesAndHidesTheHud()
         {
-            var o = HostRun.Run("[21 - HUD]\nHudScale = 2\nShowCrosshair = false", "frames 1", "show HUD Canvas", "show crosshairsImage");
-            Assert.Contains("m_ScaleFactor = 2", o);
+            // Two Rescans and a Close must not scale the HUD again from its scaled value.
+            var o = HostRun.Run("[21 - HUD]\nHudScale = 2\nShowCrosshair = false", "frames 1", "key F7", "frames 1", "click 46", "frames 2",
+                "click 46", "frames 2", "click 47", "frames 20", "show HUD Canvas", "show crosshairsImage");
+            Assert.Contains("m_ScaleFactor = 2\n", o);
             Assert.Contains("Image.enabled = False", o);
         }
 
