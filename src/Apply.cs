@@ -64,7 +64,8 @@ namespace UngodlyGFX
             if (Cfg.TerrainEnabled.Value) TerrainSetup();
             if (Cfg.WaterEnabled.Value) WaterSetup();
             if (Cfg.QualEnabled.Value) Quality();
-            if (Cfg.PerfEnabled.Value) Performance();
+            // Where the display half has applied, its frame pacing and LOD bias stand.
+            if (Cfg.PerfEnabled.Value && !Plugin.Applied) Performance();
             if (Cfg.EnvEnabled.Value) EnvironmentAbsolute();
             HudCtl.ApplyScale();
         }
@@ -918,7 +919,7 @@ namespace UngodlyGFX
         // ---- quality: live re-apply, no per-frame spam ----
         private static void Quality()
         {
-            try { QualitySettings.lodBias = Cfg.LodBias.Value; } catch { }
+            if (!Plugin.Applied) try { QualitySettings.lodBias = Cfg.LodBias.Value; } catch { }
             // The texture limit is written only when it changes, and the sentinel of -999 forces
             // the first write.
             if (_lastTexLimit != Cfg.TextureLimit.Value)

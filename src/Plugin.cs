@@ -28,8 +28,8 @@ namespace UngodlyGFX
         internal static GameObject Host;
         internal static PluginConfig Cfg;
         internal static new ManualLogSource Log => L;
-        /// <summary>Set by ApplyAll; the display ticks wait for it and RestoreVanilla clears it.</summary>
-        internal bool Applied;
+        /// <summary>Set by ApplyAll; the display ticks wait for it, half A's frame pacing yields to it, and RestoreVanilla clears it.</summary>
+        internal static bool Applied;
 
         public override void Load()
         {
@@ -264,7 +264,7 @@ namespace UngodlyGFX
                 // Switching MasterEnabled off in the window puts the shipped state back.
                 if (!cfg.MasterEnabled.Value)
                 {
-                    if (Plugin.Instance.Applied) Plugin.Instance.RestoreVanilla();
+                    if (Plugin.Applied) Plugin.Instance.RestoreVanilla();
                     return;
                 }
                 if (!_startupDone && cfg.ApplyOnStartup.Value && Core.Screen != null)
@@ -276,7 +276,7 @@ namespace UngodlyGFX
                         Plugin.Instance.ApplyAll("startup");
                     }
                 }
-                if (!Plugin.Instance.Applied) return;
+                if (!Plugin.Applied) return;
                 RenderScaler.Tick();
                 UiScaler.Tick();
                 PostFxController.Tick();

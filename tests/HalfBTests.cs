@@ -45,11 +45,12 @@ namespace Tests
         [Fact]
         public void B4_RenderTargetsQuadsAndVanilla()
         {
-            var o = HostRun.Run(Match, "frames 150", "show UI Camera", "show Game Quad Material", "show Ungodly Game Texture",
-                "key F10", "frames 1", "click 34", "frames 1", "show Ungodly Game Texture");
+            // A colour format picked on the Render Scale tab alone gives a new target.
+            var o = HostRun.Run(Match, "frames 150", "show UI Camera", "show Game Quad Material", "key F10", "frames 1", "click 2", "frames 1",
+                "pick 33 2", "frames 1", "click 67", "frames 2", "show Ungodly Game Texture", "click 69", "frames 1", "show Ungodly Game Texture");
             Assert.Contains("Camera.targetTexture = Ungodly UI Texture", o);
             Assert.Contains("Material.mainTexture = Ungodly Game Texture", o);
-            Assert.Equal("1920x1080,640x360", Seq(o, @"width = (\d+)\s+RenderTexture\.height = (\d+)"));
+            Assert.Equal("ARGBHalfx1920x1080,Defaultx640x360", Seq(o, @"format = (\S+)[\s\S]*?width = (\d+)\s+RenderTexture\.height = (\d+)"));
         }
 
         [Fact]
@@ -75,10 +76,13 @@ namespace Tests
         [Fact]
         public void B7_QualityPacingAndAmbient()
         {
-            var o = HostRun.Run("[05 · Quality and Performance]\nVSyncCount = 0\nMaxQueuedFrames = 1\nTextureQuality = 2\n" +
+            // Half A's frame pacing and LOD bias no longer undo these on its apply interval.
+            var o = HostRun.Run("[05 · Quality and Performance]\nVSyncCount = 0\nMaxQueuedFrames = 1\nTextureQuality = 2\nTargetFrameRate = 90\nLodBias = 2\n" +
                 "[06 · Colour and Light]\nOverrideAmbientLight = true\nAmbientBrightness = 0.5\n",
-                "frames 150", "show QualitySettings", "show RenderSettings");
+                "frames 180", "show QualitySettings", "show RenderSettings", "show Application");
             Assert.Equal("0x1x2", Seq(o, @"vSyncCount = (\S+)\s+.*maxQueuedFrames = (\S+)\s+.*masterTextureLimit = (\S+)"));
+            Assert.Contains("lodBias = 2\n", o);
+            Assert.Contains("targetFrameRate = 90\n", o);
             Assert.Contains("ambientLight = RGBA(0.5, 0.5, 0.5, 1)", o);
         }
 
@@ -87,8 +91,9 @@ namespace Tests
         {
             var o = HostRun.Run("[07 · Post-Processing]\nPostFxMode = Custom\nFxBlurSize = 0.25\n", "frames 150", "show CRT",
                 "key F10", "frames 1", "click 6", "frames 1", "pick 15 2", "frames 1", "click 19", "frames 2", "show CRT",
-                "pick 15 1", "frames 2", "show CRT", "pick 15 0", "frames 2", "show CRT");
-            Assert.Equal("Customx0.25xTrue,Defaultx0.1xTrue,Defaultx0.1xFalse,Defaultx0.1xTrue",
+                "pick 15 1", "frames 2", "show CRT", "set CRT.CRTEffect.enabled true", "frames 1", "show CRT", "pick 15 0", "frames 2", "show CRT");
+            // ForceDisabled turns the effect off again after the game turns it on.
+            Assert.Equal("Customx0.25xTrue,Defaultx0.1xTrue,Defaultx0.1xFalse,Defaultx0.1xFalse,Defaultx0.1xTrue",
                 Seq(o, @"predefinedModel = (\S+)[\s\S]*?blurSize = (\S+)[\s\S]*?CRTEffect\.enabled = (\S+)"));
         }
 

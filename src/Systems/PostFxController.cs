@@ -135,9 +135,9 @@ namespace UngodlyGFX.Systems
             // hundreds of fields per effect.
             bool modeChanged = mode != _lastMode || cfg.PostFxPresetIndex.Value != _lastPresetIndex;
 
-            // Custom mode re-applies every frame, so live config edits and anything the game
-            // writes to the fields are overwritten each frame.
-            if (!_dirty && !modeChanged && mode != PostFxMode.Custom)
+            // Custom and ForceDisabled re-apply every frame, so live config edits and anything the
+            // game writes to the fields are overwritten each frame.
+            if (!_dirty && !modeChanged && mode != PostFxMode.Custom && mode != PostFxMode.ForceDisabled)
                 return;
 
             try

@@ -133,6 +133,7 @@ namespace UngodlyGFX.Systems
                 if (rt.anisoLevel != Aniso) return false;
                 if (rt.useMipMap != Mipmaps) return false;
                 if (rt.depth != Depth) return false;
+                if (rt.format != Format) return false;
                 return true;
             }
         }
