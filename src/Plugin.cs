@@ -99,7 +99,11 @@ namespace UngodlyGFX
 
         public override bool Unload()
         {
+            // RestoreVanilla switches MasterEnabled off; the player's own setting is put back, since the
+            // loader saves the file on every set.
+            bool master = Cfg.MasterEnabled.Value;
             try { RestoreVanilla(); } catch { }
+            Cfg.MasterEnabled.Value = master;
             try { if (Host != null) UnityEngine.Object.Destroy(Host); } catch { }
             return base.Unload();
         }

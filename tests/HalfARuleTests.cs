@@ -70,10 +70,9 @@ namespace Tests
         {
             var file = Fresh.Bind("[01 - General]\nMenuKey = F8\n[02 - Render Pipeline]\nRenderScale = 3\nMSAA = 3");
             Assert.Equal((KeyCode.F8, 2f, 1), (Cfg.MenuKey.Value, Cfg.RenderScale.Value, Cfg.Msaa.Value));
+            // A set is saved at once, as the loader does, and a new binding reads it back.
             Cfg.HudScale.Value = 1.7f;
-            file.Save();
-            Cfg.HudScale.Value = 1f;
-            file.Reload();
+            Cfg.Init(new BepInEx.Configuration.ConfigFile(file.ConfigFilePath));
             Assert.Equal(1.7f, Cfg.HudScale.Value);
             Assert.Contains("MenuKey = F8", File.ReadAllText(file.ConfigFilePath));
         }

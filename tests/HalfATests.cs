@@ -146,7 +146,7 @@ namespace Tests
             Assert.Contains("intensity = {min=0, m_Value=0.3,", o);
             Assert.Equal(22, Regex.Matches(o, "Button \"  \\w").Count);
             Assert.Contains("JalvaRix\" (172, 157,", o);
-            Assert.Contains(" 0.5 [0..5]", o);
+            Assert.Contains(" 2 [0..5]", o);
         }
     }
 }

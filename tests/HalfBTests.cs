@@ -18,14 +18,16 @@ namespace Tests
         {
             var o = HostRun.Run("[01 · General]\nConfigHotkey = F9\n", "key F9", "frames 1", "screen");
             Assert.Contains("#0 Window \"UNGODLY GFX", o);
+            // Quitting (Unload) leaves MasterEnabled as the player left it in the saved file.
+            Assert.Contains("MasterEnabled = True", HostRun.LastConfig);
         }
 
         [Fact]
         public void B2_WindowTabsApplySaveClose()
         {
-            // Always on top is ticked, saved, unticked; half A's Reload then reads the saved tick back.
+            // Always on top is ticked and saved; half A's Reload then reads the saved tick back.
             var o = HostRun.Run("[01 · General]\nApplyOnStartup = false\n" + Match, "key F10", "frames 1", "screen", "click 27", "frames 1",
-                "click 33", "frames 1", "click 27", "frames 1", "click 32", "frames 2", "click 35", "frames 2",
+                "click 33", "frames 1", "click 32", "frames 2", "click 35", "frames 2",
                 "key F7", "frames 1", "click 71", "frames 1", "key F7", "frames 1", "key F10", "frames 1", "screen", "show Game Camera");
             Assert.Contains("#7 Button \"Diagnostics\"", o);
             Assert.Equal(" ,x", Seq(o, @"Always on top"" \[(.)\]"));
@@ -58,10 +60,13 @@ namespace Tests
         {
             var o = HostRun.Run("[02 · Display]\nResolutionSelection = Manual\nResolutionWidth = 2560\nResolutionHeight = 1080\n[04 · UI Scaling]\n" +
                 "ScreenFitMode = Stretch\nOverrideLetterboxColor = true\nLetterboxColorR = 1\nUiOverscanShrinkPercent = 10\n",
-                "frames 130", "scene Two", "frames 2", "show Game Quad", "show Virtual Camera", "show UI Camera");
+                "frames 130", "scene Two", "frames 2", "show Game Quad", "show Virtual Camera", "show UI Camera",
+                "key F10", "frames 1", "click 52", "frames 2", "show Virtual Camera", "show UI Camera", "show ScreenManager");
             Assert.Contains("localScale = (853.333, 360, 1)", o);
             Assert.Contains("backgroundColor = RGBA(1, 0, 0, 1)", o);
-            Assert.Equal("180,200", Seq(o, @"orthographicSize = (\S+)"));
+            // Restore vanilla gives the game its own clear flags and scaling mode back and runs its own fit.
+            Assert.Equal("180xSolidColor,200xSkybox,180xSkybox,180xSkybox", Seq(o, @"orthographicSize = (\S+)[\s\S]*?clearFlags = (\S+)"));
+            Assert.Contains("mode = IntegerScale", o);
         }
 
         [Fact]

@@ -15,15 +15,19 @@ namespace Tests
     /// <summary>Runs the host example as a player starts it: its own process and working directory, commands on stdin.</summary>
     public static class HostRun
     {
+        /// <summary>The plug-in's config file as the last run left it, or null.</summary>
+        public static string LastConfig;
+
         /// <summary>The host's standard output after the commands and a final quit. The config text, when given, is
         /// the plug-in's config file before it loads ("[Section]" and "Key = value" lines).</summary>
         public static string Run(string config, params string[] commands)
         {
             var dir = Directory.CreateTempSubdirectory("ungodlygfx-").FullName;
+            var path = Path.Combine(dir, "BepInEx", "config", Plugin.Guid + ".cfg");
             if (config != null)
             {
-                Directory.CreateDirectory(Path.Combine(dir, "BepInEx", "config"));
-                File.WriteAllText(Path.Combine(dir, "BepInEx", "config", Plugin.Guid + ".cfg"), config);
+                Directory.CreateDirectory(Path.GetDirectoryName(path));
+                File.WriteAllText(path, config);
             }
             var start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Host.dll"))
             {
@@ -36,6 +40,7 @@ namespace Tests
             string output = host.StandardOutput.ReadToEnd();
             Assert.True(host.WaitForExit(60000), "host did not stop");
             Assert.Equal("", error.Result);
+            LastConfig = File.Exists(path) ? File.ReadAllText(path) : null;
             Directory.Delete(dir, true);
             return output;
         }

@@ -357,6 +357,8 @@ namespace UngodlyGFX.Systems
                 CurrentGameHeight = CurrentUiHeight = 360;
                 LastStatus = "restored to shipped 640x360";
                 UiScaler.MarkDirty();
+                // With the plug-in off, this runs the game's own fit for its 640x360 targets.
+                sm.FitScreenCamera();
             }
             catch (Exception e)
             {

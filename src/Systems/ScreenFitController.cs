@@ -35,6 +35,11 @@ namespace UngodlyGFX.Systems
         private static Vector3 _uiQuadBaseScale = Vector3.one;
         private static bool _quadsCaptured;
 
+        // --- the game's own fit state, kept from before the first write --
+        private static object _gameMode;
+        private static CameraClearFlags? _gameClearFlags;
+        private static Color _gameBackground;
+
         // --- live readouts for the menu (none of these are settings) --------
         internal static float LastAppliedScale { get; private set; }
         internal static float LastVirtualOrtho { get; private set; }
@@ -149,6 +154,19 @@ namespace UngodlyGFX.Systems
             catch { }
         }
 
+        private static bool GiveBackGameFit(ScreenManager sm)
+        {
+            if (sm == null) return true;
+            if (_gameMode != null) { _mode.SetValue(sm, _gameMode); _gameMode = null; }
+            if (_gameClearFlags != null && sm.VirtualCamera != null)
+            {
+                sm.VirtualCamera.clearFlags = _gameClearFlags.Value;
+                sm.VirtualCamera.backgroundColor = _gameBackground;
+                _gameClearFlags = null;
+            }
+            return true;
+        }
+
         /// <summary>
         /// The actual fit. Returns false if the prefix should STOP the original method from
         /// running (we handled everything), true if the original should still run.
@@ -156,8 +174,10 @@ namespace UngodlyGFX.Systems
         internal static bool Apply(ScreenManager sm)
         {
             PluginConfig cfg = Plugin.Cfg;
-            if (cfg == null || !cfg.MasterEnabled.Value) return true;
-            if (cfg.FitMode.Value == ScreenFitMode.Untouched) return true;
+            if (cfg == null) return true;
+            // Switched off or Untouched: the game gets its own mode, clear flags and colour back,
+            // then its own fit runs.
+            if (!cfg.MasterEnabled.Value || cfg.FitMode.Value == ScreenFitMode.Untouched) return GiveBackGameFit(sm);
             if (!_reflectionReady) return true;
             if (sm == null) return true;
 
@@ -285,6 +305,7 @@ namespace UngodlyGFX.Systems
             {
                 // Solid colour clearing is needed for the background colour to show in the
                 // uncovered bar areas.
+                if (_gameClearFlags == null) { _gameClearFlags = vcam.clearFlags; _gameBackground = vcam.backgroundColor; }
                 vcam.clearFlags = CameraClearFlags.SolidColor;
                 vcam.backgroundColor = new Color(
                     Mathf.Clamp01(cfg.LetterboxR.Value),
@@ -303,6 +324,7 @@ namespace UngodlyGFX.Systems
             // Records which axis limited the fit: a width-limited display reports Width.
             _fitDimension.SetValue(sm, fitW < fitH ? Dimensions.Width : Dimensions.Height);
             // Every non-integer mode is reported to the game as aspect scaling.
+            if (_gameMode == null) _gameMode = _mode.GetValue(sm);
             _mode.SetValue(sm, cfg.FitMode.Value == ScreenFitMode.PixelPerfectInteger
                 ? ScalingMode.IntegerScale : ScalingMode.AspectScale);
 

@@ -1,5 +1,6 @@
 // Stand-in for BepInEx.Configuration: a ConfigFile that binds typed entries to a text file of [sections] and
 // "key = value" lines, with acceptable-value ranges (clamped) and lists (unlisted values fall back to the default).
+// As the loader's does, it saves the file whenever a bound entry's value changes.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -32,6 +33,7 @@ namespace BepInEx.Configuration
             var entry = new ConfigEntry<T>(section, key, defaultValue, configDescription);
             if (_stored.TryGetValue((section, key), out var text)) entry.SetSerializedValue(text);
             _entries.Add(entry);
+            entry.File = this;
             return entry;
         }
 
@@ -145,6 +147,7 @@ namespace BepInEx.Configuration
     public sealed class ConfigEntry<T> : ConfigEntryBase
     {
         T _value;
+        internal ConfigFile File;
 
         internal ConfigEntry(string section, string key, T defaultValue, ConfigDescription description)
             : base(section, key, defaultValue, description)
@@ -152,8 +155,18 @@ namespace BepInEx.Configuration
             _value = defaultValue;
         }
 
-        /// <summary>Setting clamps into the acceptable range, or falls back to the default outside the list.</summary>
-        public T Value { get => _value; set => _value = (T)ClampValue(value); }
+        /// <summary>Setting clamps into the acceptable range, or falls back to the default outside the list; a change saves the file.</summary>
+        public T Value
+        {
+            get => _value;
+            set
+            {
+                var clamped = (T)ClampValue(value);
+                if (Equals(clamped, _value)) return;
+                _value = clamped;
+                File?.Save();
+            }
+        }
         public override object BoxedValue { get => Value; set => Value = (T)value; }
     }
 }
