@@ -58,15 +58,20 @@ namespace Tests
         [Fact]
         public void B5_ScreenFitStretchLetterboxAndInterfaceFix()
         {
-            var o = HostRun.Run("[02 · Display]\nResolutionSelection = Manual\nResolutionWidth = 2560\nResolutionHeight = 1080\n[04 · UI Scaling]\n" +
-                "ScreenFitMode = Stretch\nOverrideLetterboxColor = true\nLetterboxColorR = 1\nUiOverscanShrinkPercent = 10\n",
-                "frames 130", "scene Two", "frames 2", "show Game Quad", "show Virtual Camera", "show UI Camera",
+            const string stretch = "[02 · Display]\nResolutionSelection = Manual\nResolutionWidth = 2560\nResolutionHeight = 1080\n[04 · UI Scaling]\n" +
+                "ScreenFitMode = Stretch\nOverrideLetterboxColor = true\nLetterboxColorR = 1\nUiOverscanShrinkPercent = 10\n";
+            var o = HostRun.Run(stretch, "frames 130", "scene Two", "frames 2", "show Game Quad", "show Virtual Camera", "show UI Camera",
                 "key F10", "frames 1", "click 52", "frames 2", "show Virtual Camera", "show UI Camera", "show ScreenManager");
             Assert.Contains("localScale = (853.333, 360, 1)", o);
             Assert.Contains("backgroundColor = RGBA(1, 0, 0, 1)", o);
             // Restore vanilla gives the game its own clear flags and scaling mode back and runs its own fit.
             Assert.Equal("180xSolidColor,200xSkybox,180xSkybox,180xSkybox", Seq(o, @"orthographicSize = (\S+)[\s\S]*?clearFlags = (\S+)"));
             Assert.Contains("mode = IntegerScale", o);
+            // Unticking the bar colour gives the camera its own clear flags back; Untouched undoes the stretch.
+            o = HostRun.Run(stretch, "frames 150", "key F10", "frames 1", "click 3", "frames 1", "click 39", "frames 2", "click 42", "frames 3",
+                "show Virtual Camera", "pick 12 0", "frames 2", "click 41", "frames 3", "show Game Quad", "show UI Quad");
+            Assert.Contains("clearFlags = Skybox\n  Camera.backgroundColor = RGBA(0.19, 0.3, 0.47, 0)", o);
+            Assert.Equal("640,640", Seq(o, @"localScale = \((\S+), 360"));
         }
 
         [Fact]

@@ -158,13 +158,17 @@ namespace UngodlyGFX.Systems
         {
             if (sm == null) return true;
             if (_gameMode != null) { _mode.SetValue(sm, _gameMode); _gameMode = null; }
-            if (_gameClearFlags != null && sm.VirtualCamera != null)
-            {
-                sm.VirtualCamera.clearFlags = _gameClearFlags.Value;
-                sm.VirtualCamera.backgroundColor = _gameBackground;
-                _gameClearFlags = null;
-            }
+            GiveBackBars(sm.VirtualCamera);
+            RestoreQuadScales();
             return true;
+        }
+
+        private static void GiveBackBars(Camera vcam)
+        {
+            if (_gameClearFlags == null || vcam == null) return;
+            vcam.clearFlags = _gameClearFlags.Value;
+            vcam.backgroundColor = _gameBackground;
+            _gameClearFlags = null;
         }
 
         /// <summary>
@@ -175,8 +179,8 @@ namespace UngodlyGFX.Systems
         {
             PluginConfig cfg = Plugin.Cfg;
             if (cfg == null) return true;
-            // Switched off or Untouched: the game gets its own mode, clear flags and colour back,
-            // then its own fit runs.
+            // Switched off or Untouched: the game gets its own mode, clear flags, colour and quad
+            // scales back, then its own fit runs.
             if (!cfg.MasterEnabled.Value || cfg.FitMode.Value == ScreenFitMode.Untouched) return GiveBackGameFit(sm);
             if (!_reflectionReady) return true;
             if (sm == null) return true;
@@ -313,6 +317,7 @@ namespace UngodlyGFX.Systems
                     Mathf.Clamp01(cfg.LetterboxB.Value),
                     1f);
             }
+            else GiveBackBars(vcam);
 
             // --- write back the state the rest of the game reads -----------
             _currentWidth.SetValue(sm, sw);
