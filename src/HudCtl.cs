@@ -23,6 +23,8 @@ namespace UngodlyGFX
         /// </summary>
         private static readonly bool[] _hid = new bool[32];
         private static float _lastScale = -1f;
+        /// <summary>Instance ids of the list entries (objective texts, arrows) this class turned off.</summary>
+        private static readonly System.Collections.Generic.HashSet<int> _hidEntries = new();
 
         /// <summary>
         /// Forgets every hide flag and the last applied scale, so later passes neither re-show
@@ -31,6 +33,7 @@ namespace UngodlyGFX
         internal static void Release()
         {
             for (int i = 0; i < _hid.Length; i++) _hid[i] = false;
+            _hidEntries.Clear();
             _lastScale = -1f;
         }
 
@@ -45,10 +48,9 @@ namespace UngodlyGFX
             {
                 if (!show)
                 {
-                    if (go.activeSelf) go.SetActive(false);
-                    // The flag is set even if the object was already inactive, so a later show
-                    // turns it on.
-                    _hid[slot] = true;
+                    // The flag is set only when this call turns the object off, so a later show
+                    // leaves an object the game had already turned off alone.
+                    if (go.activeSelf) { go.SetActive(false); _hid[slot] = true; }
                 }
                 else if (_hid[slot])
                 {
@@ -68,8 +70,7 @@ namespace UngodlyGFX
             {
                 if (!show)
                 {
-                    if (b.enabled) b.enabled = false;
-                    _hid[slot] = true;
+                    if (b.enabled) { b.enabled = false; _hid[slot] = true; }
                 }
                 else if (_hid[slot])
                 {
@@ -78,6 +79,15 @@ namespace UngodlyGFX
                 }
             }
             catch { }
+        }
+        /// <summary>
+        /// Beh for one entry of a list, remembered by the entry's own id instead of a slot.
+        /// </summary>
+        private static void Entry(UnityEngine.Behaviour b, bool show)
+        {
+            if (b == null) return;
+            if (!show && b.enabled) { b.enabled = false; _hidEntries.Add(b.GetInstanceID()); }
+            else if (show && _hidEntries.Remove(b.GetInstanceID())) b.enabled = true;
         }
         // two components sharing one slot: both must see the slot's state before either changes it
         private static void BehPair(UnityEngine.Behaviour a, UnityEngine.Behaviour b, bool show, int slot)
@@ -104,8 +114,7 @@ namespace UngodlyGFX
             {
                 if (!show)
                 {
-                    if (cg.alpha != 0f) cg.alpha = 0f;
-                    _hid[slot] = true;
+                    if (cg.alpha != 0f) { cg.alpha = 0f; _hid[slot] = true; }
                 }
                 else if (_hid[slot])
                 {
@@ -215,11 +224,10 @@ namespace UngodlyGFX
             {
                 Beh(h.objectivesHeaderText, show, H_OBJLIST);
                 Il2CppReferenceArray<TMPro.TextMeshProUGUI> arr = h.objectivesText;
-                // Unlike Beh, each entry is written directly, so re-showing enables every entry
-                // regardless of its earlier state.
-                if (arr != null) for (int i = 0; i < arr.Length; i++) if (arr[i] != null) arr[i].enabled = show;
+                // Each entry is shown again only if it was hidden here, so unused slots stay off.
+                if (arr != null) for (int i = 0; i < arr.Length; i++) Entry(arr[i], show);
                 Il2CppReferenceArray<TMPro.TextMeshProUGUI> pre = h.objectivesPrefixText;
-                if (pre != null) for (int i = 0; i < pre.Length; i++) if (pre[i] != null) pre[i].enabled = show;
+                if (pre != null) for (int i = 0; i < pre.Length; i++) Entry(pre[i], show);
                 _hid[H_OBJLIST] = !show;
             }
             catch { }
@@ -237,7 +245,7 @@ namespace UngodlyGFX
                 {
                     var a = list[i];
                     if (a == null || a.arrowImage == null) continue;
-                    a.arrowImage.enabled = show;
+                    Entry(a.arrowImage, show);
                 }
                 _hid[H_AWARENESS] = !show;
             }
@@ -258,8 +266,10 @@ namespace UngodlyGFX
                         var d = arr[i];
                         if (d == null || d.rectTransform == null) continue;
                         var go = d.rectTransform.gameObject;
-                        // Damage arrows toggle their GameObject, not the image component.
-                        if (go.activeSelf != show) go.SetActive(show);
+                        // Damage arrows toggle their GameObject, not the image component; only the
+                        // arrows turned off here are turned on again.
+                        if (!show && go.activeSelf) { go.SetActive(false); _hidEntries.Add(go.GetInstanceID()); }
+                        else if (show && _hidEntries.Remove(go.GetInstanceID())) go.SetActive(true);
                     }
                 }
                 _hid[H_DAMAGEARROW] = !show;

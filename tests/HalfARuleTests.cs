@@ -50,19 +50,22 @@ namespace Tests
         [Fact]
         public void HudShowsAgainOnlyWhatItHid()
         {
-            Fresh.Bind("[21 - HUD]\nShowGrenadeCount = false");
+            Fresh.Bind("[21 - HUD]\nShowGrenadeCount = false\nShowScopeOverlay = false");
             var hud = new GameObject("HUD").AddComponent<HUD>();
             hud.grenadesText = new GameObject("t").AddComponent<TextMeshProUGUI>();
             hud.grenadesImage = new GameObject("i").AddComponent<Image>();
             hud.ammoText = new GameObject("a").AddComponent<TextMeshProUGUI>();
             hud.ammoText.enabled = false;
+            // The game had the scope overlay off before it was hidden here.
+            hud.scopeOverlayObject = new GameObject("s");
+            hud.scopeOverlayObject.SetActive(false);
             ApplyOnce();
             HudCtl.ApplyVisibility();
             Assert.False(hud.grenadesText.enabled || hud.grenadesImage.enabled);
-            Cfg.ShowGrenades.Value = true;
+            Cfg.ShowGrenades.Value = Cfg.ShowScopeOverlay.Value = true;
             HudCtl.ApplyVisibility();
             Assert.True(hud.grenadesText.enabled && hud.grenadesImage.enabled);
-            Assert.False(hud.ammoText.enabled);
+            Assert.False(hud.ammoText.enabled || hud.scopeOverlayObject.activeSelf);
         }
 
         [Fact]

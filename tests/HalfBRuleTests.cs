@@ -1,4 +1,4 @@
-// Half B's rules in process: aspect names, pixel-perfect pick, render heights, fit modes, scaler modes, presets, cursor, ambient, GUI guard.
+// Half B's rules in process: aspect names, pixel-perfect pick, render heights, fit modes, scaler modes, presets, cursor, ambient, theme rebuild, GUI guard.
 using System.Linq;
 using Framework.Managers;
 using Plugins.UltimateCRT.Scripts;
@@ -161,6 +161,16 @@ namespace Tests
             Engine.Frame(0.1f);
             ConfigWindow.Visible = false;
             Assert.Matches("the interface skin could not be created[\\s\\S]*Press F10 to close", Engine.Controls.Single().Text);
+        }
+
+        [Fact]
+        public void ThemeRebuildDestroysItsOldTextures()
+        {
+            Fresh.Bind();
+            Theme.Build(0.6f);
+            int textures = Resources.FindObjectsOfTypeAll(Il2CppInterop.Runtime.Il2CppType.Of<Texture2D>()).Length;
+            Theme.Build(0.8f);
+            Assert.Equal(textures, Resources.FindObjectsOfTypeAll(Il2CppInterop.Runtime.Il2CppType.Of<Texture2D>()).Length);
         }
 
         [Theory]

@@ -22,6 +22,7 @@ namespace UngodlyGFX.Systems
         private static bool _haveGameState;
 
         private static bool _overriding;
+        private static bool _optionWasOff;
         private static float _restoreHoldUntil;
         private static int _correctionsThisSecond;
         private static int _correctionRate;
@@ -124,8 +125,12 @@ namespace UngodlyGFX.Systems
                 // Turning the option off mid-session drops the override without restoring, leaving
                 // Cursor to the game.
                 _overriding = false;
+                _optionWasOff = true;
                 return;
             }
+            // Turning it back on while the window is open takes the pointer over again.
+            if (_optionWasOff && windowVisible) Begin();
+            _optionWasOff = false;
 
             if (!windowVisible && !_overriding)
             {

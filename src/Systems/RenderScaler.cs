@@ -25,6 +25,7 @@ namespace UngodlyGFX.Systems
         private static RenderTexture _ourGameRt;
         private static RenderTexture _ourUiRt;
         private static bool _dirty = true;
+        private static bool _failed;
 
         internal static int CurrentGameWidth { get; private set; }
         internal static int CurrentGameHeight { get; private set; }
@@ -87,22 +88,30 @@ namespace UngodlyGFX.Systems
                 _ourUiRt = uiCam.targetTexture;
             }
 
-            // Nothing is rebuilt while both targets match, unless a dirty flag asks for a refit
-            // anyway.
-            if (gameMatches && uiMatches && !_dirty) return;
+            // Nothing is rebuilt while both targets match, or since a target could not be made,
+            // unless a dirty flag asks for a refit anyway.
+            if ((gameMatches && uiMatches || _failed) && !_dirty) return;
             _dirty = false;
 
-            if (!gameMatches) ApplyTarget(sm, gameCam, game, isGameLayer: true);
-            if (!uiMatches) ApplyTarget(sm, uiCam, ui, isGameLayer: false);
+            // A layer whose new target could not be made keeps the old one and its size.
+            bool gameOk = gameMatches || ApplyTarget(sm, gameCam, game, isGameLayer: true);
+            bool uiOk = uiMatches || ApplyTarget(sm, uiCam, ui, isGameLayer: false);
+            _failed = !gameOk || !uiOk;
 
-            CurrentGameWidth = game.Width;
-            CurrentGameHeight = game.Height;
-            CurrentUiWidth = ui.Width;
-            CurrentUiHeight = ui.Height;
+            if (gameOk)
+            {
+                CurrentGameWidth = game.Width;
+                CurrentGameHeight = game.Height;
+            }
+            if (uiOk)
+            {
+                CurrentUiWidth = ui.Width;
+                CurrentUiHeight = ui.Height;
+            }
 
             LastStatus = string.Format("world {0}x{1} ({2:0.##}x)   interface {3}x{4} ({5:0.##}x)",
-                game.Width, game.Height, game.Height / 360f,
-                ui.Width, ui.Height, ui.Height / 360f);
+                CurrentGameWidth, CurrentGameHeight, CurrentGameHeight / 360f,
+                CurrentUiWidth, CurrentUiHeight, CurrentUiHeight / 360f);
 
             // Refit so the camera sizes match the new surface.
             UiScaler.MarkDirty();
@@ -257,7 +266,7 @@ namespace UngodlyGFX.Systems
 
         private static readonly int MainTexId = Shader.PropertyToID("_MainTex");
 
-        private static void ApplyTarget(ScreenManager sm, Camera cam, Spec spec, bool isGameLayer)
+        private static bool ApplyTarget(ScreenManager sm, Camera cam, Spec spec, bool isGameLayer)
         {
             RenderTexture old = cam.targetTexture;
 
@@ -284,13 +293,13 @@ namespace UngodlyGFX.Systems
                     // A failed Create still leaves a managed object, which is destroyed so it does
                     // not linger.
                     UnityEngine.Object.Destroy(rt);
-                    return;
+                    return false;
                 }
             }
             catch (Exception e)
             {
                 Plugin.Log.LogError("Render target allocation failed: " + e.Message);
-                return;
+                return false;
             }
 
             cam.targetTexture = rt;
@@ -330,6 +339,7 @@ namespace UngodlyGFX.Systems
             {
                 try { old.Release(); UnityEngine.Object.Destroy(old); } catch { }
             }
+            return true;
         }
 
         /// <summary>Put the vanilla 640x360 targets back on both cameras.</summary>

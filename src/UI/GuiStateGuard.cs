@@ -7,7 +7,7 @@ namespace UngodlyGFX.UI
     {
         /// <summary>
         /// Snapshot of the global IMGUI state taken by Begin and written back by End; only
-        /// meaningful while _open is true.
+        /// meaningful while _open is above 0.
         /// </summary>
         private static Matrix4x4 _matrix;
         private static Color _color;
@@ -17,10 +17,10 @@ namespace UngodlyGFX.UI
         private static GUISkin _skin;
         private static int _depth;
         /// <summary>
-        /// True between Begin and End. Nested Begin calls are ignored, so only the outermost
-        /// frame's snapshot is ever restored.
+        /// How many Begin calls are open. Nested Begin and End calls are only counted, so only the
+        /// outermost frame's snapshot is ever restored, by the outermost End.
         /// </summary>
-        private static bool _open;
+        private static int _open;
 
         /// <summary>
         /// Copies of what was found on entry, kept after Begin overwrites the globals so
@@ -42,8 +42,7 @@ namespace UngodlyGFX.UI
         {
             // A second Begin would overwrite the snapshot with our own forced state, and End would
             // then restore that instead of the game's.
-            if (_open) return;                       // already protected by an outer frame; don't stack
-            _open = true;
+            if (_open++ > 0) return;                 // already protected by an outer frame; don't stack
 
             _matrix = GUI.matrix;
             _color = GUI.color;
@@ -85,9 +84,8 @@ namespace UngodlyGFX.UI
         /// <summary>Restores the state the game had before Begin. Safe to call when no frame is open.</summary>
         internal static void End()
         {
-            // Unbalanced End calls do nothing, and a second End cannot restore a stale snapshot.
-            if (!_open) return;
-            _open = false;
+            // Unbalanced End calls do nothing, and a nested End leaves the outer frame protected.
+            if (_open == 0 || --_open > 0) return;
 
             GUI.matrix = _matrix;
             GUI.color = _color;

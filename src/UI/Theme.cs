@@ -28,7 +28,7 @@ namespace UngodlyGFX.UI
 
         /// <summary>
         /// Textures are created with HideAndDontSave, so Unity neither shows nor unloads them; each
-        /// rebuild replaces these references with new textures.
+        /// rebuild destroys them and replaces these references with new textures.
         /// </summary>
         private static Texture2D _flatInk;
         private static Texture2D _flatPanel;
@@ -144,6 +144,11 @@ namespace UngodlyGFX.UI
             {
                 // The font is resolved first so ApplyFont has one ready once all styles exist.
                 ResolveFont();
+
+                // The last build's textures are destroyed first; Unity never unloads them itself.
+                foreach (Texture2D old in new[] { _flatInk, _flatPanel, _flatGold, _flatEdge, _frameWindow, _framePanel,
+                             _frameRow, _frameBtn, _frameBtnHover, _frameBtnOn, _frameTabOn, _frameSliderTrack })
+                    if (old != null) UnityEngine.Object.Destroy(old);
 
                 _flatInk = Make(8, WithAlpha(Ink, opacity), Color.clear, 0);
                 _flatPanel = Make(8, WithAlpha(Panel, opacity), Color.clear, 0);
