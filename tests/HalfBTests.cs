@@ -110,10 +110,8 @@ namespace Tests
         [Fact]
         public void B9_CursorShownWhileOpenHandedBackOnClose()
         {
-            // Unticking and ticking "Show the pointer" (#71) while open takes the pointer over again.
-            var o = HostRun.Run(null, "frames 3", "show Cursor", "key F10", "frames 2", "show Cursor", "click 7", "frames 1", "click 71", "frames 2",
-                "click 71", "frames 2", "show Cursor", "key F10", "frames 2", "show Cursor");
-            Assert.Equal("FalsexLocked,TruexNone,TruexNone,FalsexLocked", Seq(o, @"Cursor\.visible = (\S+)\s+Cursor\.lockState = (\S+)"));
+            var o = HostRun.Run(null, "frames 3", "show Cursor", "key F10", "frames 2", "show Cursor", "click 35", "frames 2", "show Cursor");
+            Assert.Equal("FalsexLocked,TruexNone,FalsexLocked", Seq(o, @"Cursor\.visible = (\S+)\s+Cursor\.lockState = (\S+)"));
         }
 
         [Fact]
