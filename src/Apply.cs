@@ -110,12 +110,12 @@ namespace UngodlyGFX
                     if (lgg != null) { _lgg.Add(lgg); continue; }
                     DepthOfField dof = c.TryCast<DepthOfField>();
                     if (dof != null) { _dof.Add(dof); continue; }
-                    MotionBlur mbx = c.TryCast<MotionBlur>();
-                    if (mbx != null) { _mb.Add(mbx); continue; }
+                    MotionBlur mb = c.TryCast<MotionBlur>();
+                    if (mb != null) { _mb.Add(mb); continue; }
                     FilmGrain fg = c.TryCast<FilmGrain>();
                     if (fg != null) { _grain.Add(fg); continue; }
-                    ChromaticAberration ab = c.TryCast<ChromaticAberration>();
-                    if (ab != null) { _ca.Add(ab); continue; }
+                    ChromaticAberration chroma = c.TryCast<ChromaticAberration>();
+                    if (chroma != null) { _ca.Add(chroma); continue; }
                     LensDistortion ld = c.TryCast<LensDistortion>();
                     if (ld != null) { _ld.Add(ld); continue; }
                     PaniniProjection pp = c.TryCast<PaniniProjection>();
@@ -139,8 +139,8 @@ namespace UngodlyGFX
                     if (s == null) continue;
                     global::UnityEngine.Rendering.PostProcessing.Bloom pb = s.TryCast<global::UnityEngine.Rendering.PostProcessing.Bloom>();
                     if (pb != null) { _ppBloom.Add(pb); continue; }
-                    global::UnityEngine.Rendering.PostProcessing.Vignette pvv = s.TryCast<global::UnityEngine.Rendering.PostProcessing.Vignette>();
-                    if (pvv != null) { _ppVig.Add(pvv); continue; }
+                    global::UnityEngine.Rendering.PostProcessing.Vignette pv = s.TryCast<global::UnityEngine.Rendering.PostProcessing.Vignette>();
+                    if (pv != null) { _ppVig.Add(pv); continue; }
                     global::UnityEngine.Rendering.PostProcessing.ColorGrading pcg = s.TryCast<global::UnityEngine.Rendering.PostProcessing.ColorGrading>();
                     if (pcg != null) { _ppColor.Add(pcg); continue; }
                 }
@@ -710,8 +710,7 @@ namespace UngodlyGFX
                 }
                 catch { }
             }
-            if (Cfg.EnvEnabled.Value)
-            if ((Cfg.SeizeSkybox.Value || Cfg.SkyboxExposureTrim.Value != 1f))
+            if (Cfg.EnvEnabled.Value && (Cfg.SeizeSkybox.Value || Cfg.SkyboxExposureTrim.Value != 1f))
             {
                 try
                 {
@@ -850,10 +849,9 @@ namespace UngodlyGFX
                     t.treeMaximumFullLODCount = Cfg.MaxMeshTrees.Value;
                     t.heightmapPixelError = Cfg.HeightmapPixelError.Value;
                     t.basemapDistance = Cfg.BasemapDistance.Value;
-                    int instId = t.GetInstanceID();
                     // TerrainOriginals holds the values captured at scan time. A setting of 0
                     // restores them, and a terrain that has no stored original is left as it is.
-                    Scan.TerrainOrig orig; bool hasOrig = Scan.TerrainOriginals.TryGetValue(instId, out orig);
+                    bool hasOrig = Scan.TerrainOriginals.TryGetValue(t.GetInstanceID(), out Scan.TerrainOrig orig);
                     int di = Cfg.TerrainDrawInstanced.Value;
                     if (di == 0)
                     {
@@ -943,7 +941,7 @@ namespace UngodlyGFX
                 {
                     // This walks every loaded texture, including ones that are not in a scene, so
                     // it runs only when a value has changed.
-                    var textures = Resources.FindObjectsOfTypeAll(Il2CppInterop.Runtime.Il2CppType.Of<Texture>());
+                    var textures = Resources.FindObjectsOfTypeAll(Il2CppType.Of<Texture>());
                     if (textures != null)
                     {
                         int done = 0, skip = 0;

@@ -129,7 +129,7 @@ internal static class Gui
         // Tab height spreads the window height, less the title and padding, across all tabs with a
         // 2 px gap each, kept within 17..27. Example: height 730 gives (730-52)/22-2 ≈ 28.8,
         // clamped to 27.
-        _tabH = Mathf.Clamp((_win.height - 34 - 18) / Tabs.Length - 2, 17, 27);
+        _tabH = Mathf.Clamp((_win.height - TitleH - 18) / Tabs.Length - 2, 17, 27);
         // The window is pulled back on-screen every frame. Max(0, ...) keeps the range valid when
         // the screen is smaller than the window.
         _win.x = Mathf.Clamp(_win.x, 0, Mathf.Max(0, Screen.width - _win.width));
@@ -150,8 +150,7 @@ internal static class Gui
     private static float _colW;
     private static void Text(Rect r, string s, Color c) { var o = GUI.contentColor; GUI.contentColor = c; GUI.Label(r, s); GUI.contentColor = o; }
     // virtual-scroll culling: only rows that fall inside the body are drawn.
-    // ScreenY == _body.y + _cy - _scroll.
-    private static bool Visible(float h) { float by = _body.y + _cy - _scroll; return by + h > _body.y - 2 && by < _body.yMax + 2; }
+    private static bool Visible(float h) { return ScreenY + h > _body.y - 2 && ScreenY < _body.yMax + 2; }
     private static float ScreenY => _body.y + _cy - _scroll;
     private static void Head(string s) { _cy += 10; if (Visible(TextH)) { Text(new Rect(_body.x + 4, ScreenY, _colW, TextH), s, CHead); Fill(new Rect(_body.x + 4, ScreenY + 19, _colW - 8, 1), _line); } _cy += TextH + 6; }
     private static void Help(string s, Color c)
