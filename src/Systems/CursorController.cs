@@ -185,7 +185,7 @@ namespace UngodlyGFX.Systems
                     break;
                 default: // RestoreGameValues
                     // With no observed game state, the default is hidden and unlocked.
-                    wantVisible = _haveGameState ? _gameWantsVisible : false;
+                    wantVisible = _haveGameState && _gameWantsVisible;
                     wantLock = _haveGameState ? _gameWantsLock : CursorLockMode.None;
                     break;
             }

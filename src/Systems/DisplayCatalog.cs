@@ -17,8 +17,6 @@ namespace UngodlyGFX.Systems
         /// </summary>
         public int MonitorIndex = -1;   // -1: came from the Unity fallback
 
-        public ResolutionEntry() { }
-
         public float Aspect { get { return Height <= 0 ? 0f : (float)Width / Height; } }
         public string AspectLabel { get { return DisplayCatalog.DescribeAspect(Width, Height); } }
 
@@ -31,7 +29,7 @@ namespace UngodlyGFX.Systems
             {
                 // The smaller axis decides the scale. For example, 2560x1080 gives min(4.0, 3.0) =
                 // 3.
-                float scale = Mathf.Min(Width / 640f, Height / 360f);
+                float scale = Mathf.Min(Width / (float)VirtualScreen.BaseWidth, Height / (float)VirtualScreen.BaseHeight);
                 // Never below 1, even for modes smaller than the canvas.
                 return Mathf.Max(1, Mathf.FloorToInt(scale));
             }
@@ -43,7 +41,7 @@ namespace UngodlyGFX.Systems
         {
             get
             {
-                float scale = Mathf.Min(Width / 640f, Height / 360f);
+                float scale = Mathf.Min(Width / (float)VirtualScreen.BaseWidth, Height / (float)VirtualScreen.BaseHeight);
                 // This checks only the limiting axis. 2560x1080 gives min(4.0, 3.0) = 3, which
                 // counts as exact even though the other axis leaves bars.
                 return Mathf.Abs(scale - Mathf.Floor(scale)) <= 0.0001f;
@@ -99,7 +97,7 @@ namespace UngodlyGFX.Systems
                         DisplayApi.DisplayMode dm = mon.Modes[i];
                         // Modes smaller than the 640x360 canvas cannot show it at scale 1 or more,
                         // so they are dropped.
-                        if (dm.Width < 640 || dm.Height < 360) continue; // below the source canvas
+                        if (dm.Width < VirtualScreen.BaseWidth || dm.Height < VirtualScreen.BaseHeight) continue; // below the source canvas
                         AllResolutions.Add(new ResolutionEntry
                         {
                             Width     = dm.Width,
@@ -120,7 +118,7 @@ namespace UngodlyGFX.Systems
                 for (int i = 0; i < rs.Length; i++)
                 {
                     Resolution r = rs[i];
-                    if (r.width < 640 || r.height < 360) continue;
+                    if (r.width < VirtualScreen.BaseWidth || r.height < VirtualScreen.BaseHeight) continue;
                     // Packs width, height and refresh into one key to drop repeated entries. Unity
                     // can list the same mode more than once.
                     long key = ((long)r.width << 40) ^ ((long)r.height << 20) ^ r.refreshRate;
@@ -272,15 +270,15 @@ namespace UngodlyGFX.Systems
         {
             // Uniform scale, so the canvas fits inside the screen. For example, 2560x1600 gives
             // min(4.0, 4.44) = 4.
-            return Mathf.Min(screenWidth / 640f, screenHeight / 360f);
+            return Mathf.Min(screenWidth / (float)VirtualScreen.BaseWidth, screenHeight / (float)VirtualScreen.BaseHeight);
         }
 
         /// <summary>Pillar/letterbox sizes in window pixels.</summary>
         internal static void ComputeBars(int screenWidth, int screenHeight, float scale,
                                          out int horizontalBar, out int verticalBar)
         {
-            float targetW = 640f * scale;
-            float targetH = 360f * scale;
+            float targetW = VirtualScreen.BaseWidth * scale;
+            float targetH = VirtualScreen.BaseHeight * scale;
             // Each value is the bar on one side. For example, 2560x1600 at scale 4 gives a canvas
             // of 2560x1440 and a vertical bar of 80.
             horizontalBar = Mathf.Max(0, Mathf.RoundToInt((screenWidth  - targetW) * 0.5f));
@@ -290,10 +288,10 @@ namespace UngodlyGFX.Systems
         /// <summary>Render buffer size for a given height: at least 360 tall, 16:9 wide.</summary>
         internal static void RenderTargetSizeForHeight(int height, out int rtWidth, out int rtHeight)
         {
-            rtHeight = Mathf.Max(360, height);
+            rtHeight = Mathf.Max(VirtualScreen.BaseHeight, height);
             // For example, height 1080 gives 1920. Height 1001 gives 1779.6, which rounds to 1780
             // and stays even.
-            int rtW = Mathf.RoundToInt(rtHeight * (1280f / 720f));
+            int rtW = Mathf.RoundToInt(rtHeight * VirtualScreen.BaseAspect);
             if ((rtW & 1) != 0) rtW++;   // keep the width even
             rtWidth = rtW;
         }

@@ -113,8 +113,8 @@ namespace UngodlyGFX.Systems
 
                 case ResolutionSelection.Manual:
                     // The clamp runs from the native 640x360 up to 15360x8640.
-                    width = Mathf.Clamp(cfg.ResolutionWidth.Value, 640, 15360);
-                    height = Mathf.Clamp(cfg.ResolutionHeight.Value, 360, 8640);
+                    width = Mathf.Clamp(cfg.ResolutionWidth.Value, VirtualScreen.BaseWidth, 15360);
+                    height = Mathf.Clamp(cfg.ResolutionHeight.Value, VirtualScreen.BaseHeight, 8640);
                     break;
             }
 
@@ -193,8 +193,7 @@ namespace UngodlyGFX.Systems
         private static void ApplyBorderlessFullscreen()
         {
             var cfg = Plugin.Cfg;
-            int mi = ResolvedMonitorIndex;
-            var monitor = DisplayCatalog.GetMonitor(mi);
+            var monitor = DisplayCatalog.GetMonitor(ResolvedMonitorIndex);
 
             int x, y, w, h;
             if (monitor != null && monitor.Width > 0 && monitor.Height > 0)
@@ -229,8 +228,7 @@ namespace UngodlyGFX.Systems
         private static void ApplyWindowed(int w, int h, bool borderless)
         {
             var cfg = Plugin.Cfg;
-            int mi = ResolvedMonitorIndex;
-            var monitor = DisplayCatalog.GetMonitor(mi);
+            var monitor = DisplayCatalog.GetMonitor(ResolvedMonitorIndex);
 
             Screen.SetResolution(w, h, false);
 

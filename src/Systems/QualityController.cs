@@ -108,11 +108,11 @@ namespace UngodlyGFX.Systems
             {
                 // The product is clamped per channel, so a brightness of 2 with a tint of 0.8
                 // saturates at 1.
-                float b = Mathf.Clamp(cfg.AmbientBrightness.Value, 0f, 2f);
+                float brightness = Mathf.Clamp(cfg.AmbientBrightness.Value, 0f, 2f);
                 RenderSettings.ambientLight = new Color(
-                    Mathf.Clamp01(b * cfg.AmbientTintR.Value),
-                    Mathf.Clamp01(b * cfg.AmbientTintG.Value),
-                    Mathf.Clamp01(b * cfg.AmbientTintB.Value), 1f);
+                    Mathf.Clamp01(brightness * cfg.AmbientTintR.Value),
+                    Mathf.Clamp01(brightness * cfg.AmbientTintG.Value),
+                    Mathf.Clamp01(brightness * cfg.AmbientTintB.Value), 1f);
             }
             catch { }
         }

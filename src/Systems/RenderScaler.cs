@@ -110,8 +110,8 @@ namespace UngodlyGFX.Systems
             }
 
             LastStatus = string.Format("world {0}x{1} ({2:0.##}x)   interface {3}x{4} ({5:0.##}x)",
-                CurrentGameWidth, CurrentGameHeight, CurrentGameHeight / 360f,
-                CurrentUiWidth, CurrentUiHeight, CurrentUiHeight / 360f);
+                CurrentGameWidth, CurrentGameHeight, CurrentGameHeight / (float)VirtualScreen.BaseHeight,
+                CurrentUiWidth, CurrentUiHeight, CurrentUiHeight / (float)VirtualScreen.BaseHeight);
 
             // Refit so the camera sizes match the new surface.
             UiScaler.MarkDirty();
@@ -182,8 +182,8 @@ namespace UngodlyGFX.Systems
         {
             // The cap never falls below 360, so every internal height is at least the shipped 360
             // lines.
-            int cap = Mathf.Max(360, Plugin.Cfg.MaxInternalHeight.Value);
-            return Mathf.Clamp(h, 360, cap);
+            int cap = Mathf.Max(VirtualScreen.BaseHeight, Plugin.Cfg.MaxInternalHeight.Value);
+            return Mathf.Clamp(h, VirtualScreen.BaseHeight, cap);
         }
 
         private static int DesiredGameHeight()
@@ -192,20 +192,20 @@ namespace UngodlyGFX.Systems
             switch (cfg.GameRenderScale.Value)
             {
                 case RenderScaleMode.Multiplier:
-                    return ClampHeight(Mathf.RoundToInt(360f * cfg.RenderScaleMultiplier.Value));
+                    return ClampHeight(Mathf.RoundToInt(VirtualScreen.BaseHeight * cfg.RenderScaleMultiplier.Value));
                 case RenderScaleMode.MatchDisplay:
                     return ClampHeight(Screen.height);
                 case RenderScaleMode.MatchDisplayInteger:
                 {
                     // Integer division: 1440 lines gives 4x and 1440, 1000 gives 2x and 720, below
                     // 360 still gives 1x.
-                    int whole = Mathf.Max(1, Screen.height / 360);
-                    return ClampHeight(360 * whole);
+                    int whole = Mathf.Max(1, Screen.height / VirtualScreen.BaseHeight);
+                    return ClampHeight(VirtualScreen.BaseHeight * whole);
                 }
                 case RenderScaleMode.CustomHeight:
                     return ClampHeight(cfg.CustomInternalHeight.Value);
                 default:
-                    return 360;
+                    return VirtualScreen.BaseHeight;
             }
         }
 
@@ -215,10 +215,10 @@ namespace UngodlyGFX.Systems
             switch (cfg.UiRenderScale.Value)
             {
                 case UiRenderScaleMode.Off:
-                    return 360;
+                    return VirtualScreen.BaseHeight;
                 case UiRenderScaleMode.Multiplier:
                     // Judged against the vanilla 360-line interface, not the scaled world under it.
-                    return ClampHeight(Mathf.RoundToInt(360f * cfg.UiRenderScaleMultiplier.Value));
+                    return ClampHeight(Mathf.RoundToInt(VirtualScreen.BaseHeight * cfg.UiRenderScaleMultiplier.Value));
                 case UiRenderScaleMode.CustomHeight:
                     return ClampHeight(cfg.UiCustomInternalHeight.Value);
                 default:
@@ -353,18 +353,18 @@ namespace UngodlyGFX.Systems
                 Camera uiCam = sm.UICamera;
                 if (gameCam == null || uiCam == null) return;
 
-                Spec vanillaGame = new Spec
+                Spec vanilla = new Spec
                 {
-                    Width = 640, Height = 360,
+                    Width = VirtualScreen.BaseWidth, Height = VirtualScreen.BaseHeight,
                     Filter = FilterMode.Point, Aniso = 0, Msaa = 1,
                     Format = RenderTextureFormat.Default, Depth = 24, Mipmaps = false
                 };
-                ApplyTarget(sm, gameCam, vanillaGame, true);
+                ApplyTarget(sm, gameCam, vanilla, true);
                 // The interface layer gets the same 640x360 point-filtered spec as the world
                 // layer.
-                ApplyTarget(sm, uiCam, vanillaGame, false);
-                CurrentGameWidth = CurrentUiWidth = 640;
-                CurrentGameHeight = CurrentUiHeight = 360;
+                ApplyTarget(sm, uiCam, vanilla, false);
+                CurrentGameWidth = CurrentUiWidth = VirtualScreen.BaseWidth;
+                CurrentGameHeight = CurrentUiHeight = VirtualScreen.BaseHeight;
                 LastStatus = "restored to shipped 640x360";
                 UiScaler.MarkDirty();
                 // With the plug-in off, this runs the game's own fit for its 640x360 targets.

@@ -192,8 +192,8 @@ namespace UngodlyGFX.Systems
             int sw = Screen.width, sh = Screen.height;
             if (sw <= 0 || sh <= 0) return true;
 
-            float baseW = 640f;
-            float baseH = 360f;
+            float baseW = VirtualScreen.BaseWidth;
+            float baseH = VirtualScreen.BaseHeight;
             // The fit maths is measured against the game's fixed 640x360 picture, so 1920x1080
             // gives fit 3 and 2560x1080 gives fitW 4, fitH 3, fit 3.
             float fitW = sw / baseW;

@@ -212,7 +212,7 @@ namespace UngodlyGFX.Systems
                     // A zero or negative reference width falls back to the 640x360 native buffer
                     // size.
                     rec.BaseReferenceResolution = scaler.referenceResolution.x <= 0f
-                        ? new Vector2(640f, 360f)
+                        ? new Vector2(VirtualScreen.BaseWidth, VirtualScreen.BaseHeight)
                         : scaler.referenceResolution;
                 }
                 Records[id] = rec;

@@ -409,7 +409,7 @@ namespace UngodlyGFX.UI
                 // This is the approximate internal height for the multiplier. For example, 2.5 x
                 // 360 = 900 lines, and RenderTargetSizeForHeight turns that into the width/height
                 // pair that is shown.
-                int approx = Mathf.RoundToInt(360f * cfg.RenderScaleMultiplier.Value);
+                int approx = Mathf.RoundToInt(VirtualScreen.BaseHeight * cfg.RenderScaleMultiplier.Value);
                 int w, h;
                 DisplayCatalog.RenderTargetSizeForHeight(approx, out w, out h);
                 GUILayout.Label("That is a " + w + " x " + h + " internal buffer.", Theme.StatusGood);
@@ -883,13 +883,13 @@ namespace UngodlyGFX.UI
             Rule();
         }
 
-        private static void Info(string k, string v)
+        private static void Info(string label, string value)
         {
             GUILayout.BeginHorizontal();
             try
             {
-                GUILayout.Label(k, Theme.SubHeader, GUILayout.Width(170f));
-                GUILayout.Label(v, Theme.Label);
+                GUILayout.Label(label, Theme.SubHeader, GUILayout.Width(170f));
+                GUILayout.Label(value, Theme.Label);
             }
             finally
             {
@@ -897,12 +897,12 @@ namespace UngodlyGFX.UI
             }
         }
 
-        private static void StatusLine(string k, bool ok, string errorText)
+        private static void StatusLine(string label, bool ok, string errorText)
         {
             GUILayout.BeginHorizontal();
             try
             {
-                GUILayout.Label(k, Theme.SubHeader, GUILayout.Width(250f));
+                GUILayout.Label(label, Theme.SubHeader, GUILayout.Width(250f));
                 GUILayout.Label(ok ? "active" : "unavailable — " + (string.IsNullOrEmpty(errorText) ? "reason unknown" : errorText),
                     ok ? Theme.StatusGood : Theme.StatusWarn);
             }
@@ -1031,9 +1031,9 @@ namespace UngodlyGFX.UI
                 // such as an undefined numeric enum value. The grid then shows the first option
                 // highlighted without changing the entry.
                 int current = 0;
-                string cur = entry.Value.ToString();
+                string currentName = entry.Value.ToString();
                 for (int i = 0; i < names.Length; i++)
-                    if (names[i] == cur) { current = i; break; }
+                    if (names[i] == currentName) { current = i; break; }
 
                 // Enums with more than four members wrap into three columns, and smaller ones get
                 // one row. The check for at least one column guards an empty enum, which

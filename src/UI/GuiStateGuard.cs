@@ -72,11 +72,11 @@ namespace UngodlyGFX.UI
             GUI.enabled = true;
 
             // Try to fall back to the default IMGUI skin; if none can be resolved, keep the current one.
-            GUISkin shared = GUI.skin;
+            GUISkin previous = GUI.skin;
             // Assigning null asks IMGUI for its default skin; reading it back shows whether one
             // was found.
             GUI.skin = null;
-            if (GUI.skin == null) GUI.skin = shared;
+            if (GUI.skin == null) GUI.skin = previous;
             // Sit on top of other mods' HUDs so our windows are not painted over.
             GUI.depth = -1000;
         }

@@ -203,8 +203,7 @@ namespace UngodlyGFX.UI
                 Window.padding = new RectOffset(12, 12, 26, 10);
                 Window.contentOffset = Vector2.zero;
 
-                GUIStyle baseLabel = GUI.skin.label;
-                Label = new GUIStyle(baseLabel);
+                Label = new GUIStyle(GUI.skin.label);
                 Label.normal.textColor = Parchment;
                 Label.hover.textColor = Parchment;
                 Label.wordWrap = true;
